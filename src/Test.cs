@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Test : MonoBehaviour
+{
+	public GameObject taskPanel;
+
+	private void OnGUI()
+	{
+	}
+}

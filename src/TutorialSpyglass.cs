@@ -1,0 +1,139 @@
+using UnityEngine;
+public sealed class TutorialSpyglass : TutorialOverlay
+{
+	public UISprite HandDown;
+
+	public UILabel Instructions;
+
+	public UISprite info;
+
+	private bool _waitingForPowerup;
+
+	public TutorialSpyglass()
+	{
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+		SetupSides(Controller.GetInstance().GetGameController().DPadOnLeft);
+		HandDown.gameObject.SetActive(value: false);
+		if (ScreenHUD.isTeach)
+		{
+			HandDown.gameObject.SetActive(value: true);
+		}
+		_waitingForPowerup = false;
+	}
+
+	public override void ResetStep()
+	{
+		base.ResetStep();
+		HandDown.gameObject.SetActive(value: false);
+		_waitingForPowerup = false;
+	}
+
+	/// <summary>
+	/// Step advances even while time is stopped, so a call during a pause skips that step's setup
+	/// rather than retrying it.
+	/// </summary>
+	public override void Trigger()
+	{
+		if (!GameController.GetInstance().StopTime)
+		{
+			if (step == 0)
+			{
+				InputCtrl.TutorialIsActive();
+				UIController.GetInstance().LoadTutorial("Tutorial Spyglass Intro", OnDismissTutorial);
+			}
+			else if (step == 1)
+			{
+				InputCtrl.TutorialIsActive();
+				Controller.GetInstance().PauseTime();
+				Inventory component = GameObject.Find("/Inventory").GetComponent<Inventory>();
+				// Grants exactly one use: unlocks the power-up if locked, otherwise tops the
+				// inventory up to one only when it is empty.
+				if (!GameController.GetInstance().GetPowerUpManager().IsAvailable(TileId.FreeFloat))
+				{
+					GameController.GetInstance().GetPowerUpManager().MakeAvailable(TileId.FreeFloat);
+				}
+				else if (component.GetItemCount(TileId.FreeFloat) < 1)
+				{
+					component.AddItem(TileId.FreeFloat, 1);
+				}
+				GameController.GetInstance().RefreshPowerUps();
+				GameController.GetInstance().EnablePowerUpsInHUD(true, false, false, false);
+				// Subscribed here but never removed in this class, so the handler can keep
+				// receiving events after the step ends.
+				PowerUpManager.PowerupTriggerEvent += PowerupTriggered;
+				HandDown.gameObject.SetActive(value: true);
+				// Until FreeFloat fires, the player can only use the spyglass input;
+				// PowerupTriggered restores all inputs.
+				GameController.GetInstance().GetPlayer().IgnoreInputsExcept(TilePlayer.InputMask.SPYGLASS);
+				_waitingForPowerup = true;
+			}
+		}
+		step++;
+	}
+
+	public void PowerupTriggered(TileId powerupType)
+	{
+		// Other power-ups are ignored so input stays locked until the introduced one is used.
+		if (_waitingForPowerup && powerupType == TileId.FreeFloat)
+		{
+			HandDown.gameObject.SetActive(value: false);
+			GameController.GetInstance().GetPlayer().IgnoreInputs(TilePlayer.InputMask.NONE);
+			GameController.GetInstance().EnablePowerUpsInHUD(true, true, true, true);
+			_waitingForPowerup = false;
+		}
+	}
+
+	private void OnDismissTutorial()
+	{
+		Trigger();
+	}
+
+	public override void SetupForVirtualDPadControls(bool dpadOnLeft)
+	{
+		SetupSides(dpadOnLeft);
+	}
+
+	public override void SetupForSlideControls(bool dpadOnLeft)
+	{
+		SetupSides(dpadOnLeft);
+	}
+
+	private void SetupSides(bool dpadOnLeft)
+	{
+		Vector3 one = Vector3.one;
+		if (dpadOnLeft)
+		{
+			// Mirrors the whole overlay horizontally when the d-pad is on the left.
+			one.x = -1f;
+		}
+		base.gameObject.transform.localScale = one;
+		if (dpadOnLeft && ScreenHUD.isTeach)
+		{
+			Debug.Log("info+++++++++++++++++++" + info);
+			// Rotating 180 degrees about Y cancels the parent mirroring so this element reads the
+			// right way round.
+			info.gameObject.transform.Rotate(Vector3.up, 180f);
+		}
+		else if (Instructions != null)
+		{
+			Instructions.gameObject.transform.localScale = one;
+		}
+	}
+
+	public void Update()
+	{
+		// Step is 2 only after both Trigger calls ran, so the button works only once the power-up
+		// is offered.
+		if (InputCtrl.GetButtonDown("PowerupYellow") && step == 2)
+		{
+			InputCtrl.Consume("PowerupYellow");
+			GameController.GetInstance().GetPlayer().TriggerPowerup(TileId.FreeFloat);
+			step = 3;
+			InputCtrl.TutorialIsInactive();
+		}
+	}
+}
