@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
 
-using PathologicalGames;
 
 /// <summary>
 /// Singleton kept alive by Awake; GetInstance returns null until some instance has run Awake.

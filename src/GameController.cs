@@ -1882,4 +1882,10 @@ public partial class GameController : FiniteStateMachine<GameController.State>
         PlayerPrefs.Save();
     }
     protected GameController() { }
+    private void GetLevelBounds(ref Vector2 worldMin, ref Vector2 worldMax)
+    {
+        // Cell (x, y) sits at world (x, y), as TileTypes.CreateTile places it.
+        worldMin = Vector2.zero;
+        worldMax = new Vector2(gridSizeX - 1, gridSizeY - 1);
+    }
 }

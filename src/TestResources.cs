@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Quarolia.Levels;
 
 /// <summary>
 /// Debug screen with buttons for loading and unloading decoration assets.

@@ -81,7 +81,7 @@ public sealed class TutorialGrab : TutorialOverlay
       Dpad.SetDirection(Vector2.right);
 
       // Only the overlay matching the current control scheme is shown.
-      if (GameController.GetInstance().Controls == GameController.ControlType.VIRTUAL_DPAD)
+      if (GameController.GetInstance().Controls == GameController.ControlsConfiguration.DPAD)
       {
         Dpad.Show();
         Slide.Hide();        
@@ -108,7 +108,7 @@ public sealed class TutorialGrab : TutorialOverlay
       Slide.SetDirection(-Vector2.right);
       Dpad.SetDirection(-Vector2.right);
 
-      if (GameController.GetInstance().Controls == GameController.ControlType.VIRTUAL_DPAD)
+      if (GameController.GetInstance().Controls == GameController.ControlsConfiguration.DPAD)
       {
         Dpad.Show();
         Slide.Hide();        

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 public sealed class UIBackground : MonoBehaviour
 {
 	public string WorldName;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LitJson;
-using GA;
 
 /// <summary>
 /// Global tuning values, rewards and purchase flags, kept in static fields and shared by all

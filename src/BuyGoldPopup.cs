@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuyGoldPopup : MonoBehaviour
+{
+	public void ShowBuyGoldPopup() { throw new System.NotImplementedException(); }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScreenResults : ScreenBase
+{
+	public static bool isTeachStep;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TileAmoeba : TileDynamic
+{
+	public void RefineTile(TileDirection dir) { throw new System.NotImplementedException(); }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TileAmoebaBody : TileDynamic
+{
+	public void RefineTile(TileDirection dir) { throw new System.NotImplementedException(); }
+}

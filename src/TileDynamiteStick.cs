@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TileDynamiteStick : TileDynamic
+{
+	public void LightFuse() { throw new System.NotImplementedException(); }
+}

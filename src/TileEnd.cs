@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TileEnd : TileBasic
+{
+	public int DiamondsToComplete;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VFX_ResetTweens : MonoBehaviour
+{
+	public void PlayTweens() { throw new System.NotImplementedException(); }
+}

@@ -1,0 +1,50 @@
+// Host controls for the engine stand-in: runs frames, presses inputs, loads scenes (not an engine API).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public static bool QuitRequested { get; internal set; }
+
+        public static IEnumerable<GameObject> Objects { get { return Scene.objects.ToArray(); } }
+        public static IEnumerable<GameObject> Roots { get { return Scene.objects.Where(g => g.tr.parentTr == null).ToArray(); } }
+
+        public static void Reset()
+        {
+            Scene.Clear();
+            Time.Reset();
+            Input.Reset();
+            GUI.Reset();
+            Resources.Reset();
+            Random.Reset();
+            PlayerPrefs.Reload();
+            Application.loadedLevelName = "";
+            QuitRequested = false;
+        }
+
+        public static void Frame(float dt = 1f / 30f)
+        {
+            if (Scene.inFrame) throw new InvalidOperationException("Host.Frame called inside a frame");
+            Scene.Frame(dt);
+        }
+        public static void Frames(int n, float dt = 1f / 30f) { for (int i = 0; i < n; i++) Frame(dt); }
+
+        public static void Hold(string name, int frames = 1) { Input.Hold(name, frames); }
+        public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
+        public static void ClickGUI(string text) { GUI.Click(text); }
+
+        public static void RegisterScene(string name, Action build) { Scene.builders[name] = build; }
+        public static AsyncOperation LoadScene(string name) { return Scene.RequestLoad(name); }
+
+        public static void SendPause(bool paused) { Scene.SendAll("OnApplicationPause", paused); }
+        public static void SendFocus(bool focused) { Scene.SendAll("OnApplicationFocus", focused); }
+        public static void SendQuit()
+        {
+            Scene.SendAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
+        }
+    }
+}
