@@ -22,19 +22,19 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
+        public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
+        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isLoadingLevel { get { return false; } }
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => false;
+        public static bool isPlaying => true;
+        public static bool isLoadingLevel => false;
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static string version => "1.0";
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string loadedLevelName { get; internal set; } = "";
 
         static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
@@ -77,14 +77,14 @@ namespace UnityEngine
             Host.SendQuit();
         }
         public static void LoadLevel(string name) { Scene.RequestLoad(name); }
-        public static AsyncOperation LoadLevelAsync(string name) { return Scene.RequestLoad(name); }
+        public static AsyncOperation LoadLevelAsync(string name) => Scene.RequestLoad(name);
     }
 
     public static class Screen
     {
-        public static int width { get { return 1280; } }
-        public static int height { get { return 720; } }
-        public static float dpi { get { return 96f; } }
+        public static int width => 1280;
+        public static int height => 720;
+        public static float dpi => 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool fullScreen { get; set; }
         public static int sleepTimeout { get; set; }
@@ -101,10 +101,10 @@ namespace UnityEngine
                 return Convert.ToHexString(bytes).ToLowerInvariant();
             }
         }
-        public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static int systemMemorySize { get { return 4096; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static string operatingSystem => RuntimeInformation.OSDescription;
+        public static string deviceModel => "PC";
+        public static string deviceName => Environment.MachineName;
+        public static int systemMemorySize => 4096;
+        public static int processorCount => Environment.ProcessorCount;
     }
 }

@@ -8,27 +8,26 @@ namespace UnityEngine
     {
         internal GameObject go;
 
-        public GameObject gameObject { get { return go; } }
-        public Transform transform { get { return go == null ? null : go.tr; } }
-        public override string name { get { return go == null ? "" : go.name; } set { if (go != null) go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.CompareTag(t); }
+        public GameObject gameObject => go;
+        public Transform transform => go == null ? null : go.tr;
+        public override string name { get => go == null ? "" : go.name; set { if (go != null) go.name = value; } }
+        public string tag { get => go.tag; set { go.tag = value; } }
+        public bool CompareTag(string t) => go.CompareTag(t);
 
-        public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return go.GetComponentInChildren(type, includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return go.GetComponentsInParent<T>(includeInactive); }
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public Component GetComponent(string type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public Component[] GetComponents(Type type) => go.GetComponents(type);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => go.GetComponentInChildren(type, includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public Component GetComponentInParent(Type type) => go.GetComponentInParent(type);
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
@@ -59,7 +58,7 @@ namespace UnityEngine
                 Scene.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return on && go != null && go.activeInHierarchy; } }
+        public bool isActiveAndEnabled => on && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -70,8 +69,8 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) => Scene.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Scene.FindMethod(GetType(), methodName, value);
@@ -83,7 +82,7 @@ namespace UnityEngine
             var e = Scene.Call(this, m, value) as IEnumerator;
             return e == null ? null : Scene.StartCoroutine(this, e, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(string methodName) { Scene.StopCoroutines(c => c.owner == this && c.method == methodName); }
         public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutines(c => c.owner == this && c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Scene.StopCoroutines(c => c == routine); }
@@ -93,7 +92,7 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Scene.invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Scene.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking() { return Scene.invokes.Exists(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return Scene.invokes.Exists(i => i.owner == this && i.method == methodName); }
+        public bool IsInvoking() => Scene.invokes.Exists(i => i.owner == this);
+        public bool IsInvoking(string methodName) => Scene.invokes.Exists(i => i.owner == this && i.method == methodName);
     }
 }

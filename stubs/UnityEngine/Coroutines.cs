@@ -41,8 +41,8 @@ namespace UnityEngine
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
     }
 
@@ -50,13 +50,13 @@ namespace UnityEngine
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
+        public override bool keepWaiting => !predicate();
     }
 
     public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
+        public override bool keepWaiting => predicate();
     }
 }

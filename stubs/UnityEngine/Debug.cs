@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public static event Action<string> Logged;
         public static bool Quiet;
-        public static bool isDebugBuild { get { return true; } }
+        public static bool isDebugBuild => true;
 
         static void Write(string line)
         {
@@ -15,7 +15,7 @@ namespace UnityEngine
             var h = Logged;
             if (h != null) h(line);
         }
-        static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+        static string Text(object message) => message == null ? "Null" : message.ToString();
 
         public static void Log(object message) { Write(Text(message)); }
         public static void Log(object message, Object context) { Log(message); }

@@ -26,7 +26,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool Button(Rect position, string text) { return Take(text); }
+        public static bool Button(Rect position, string text) => Take(text);
         public static void Label(Rect position, string text) { }
         public static void Box(Rect position, string text) { }
         public static void DrawTexture(Rect position, Texture image) { }
@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Take(text); }
+        public static bool Button(string text, params GUILayoutOption[] options) => GUI.Take(text);
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static void Box(string text, params GUILayoutOption[] options) { }
         public static void Space(float pixels) { }
@@ -45,7 +45,7 @@ namespace UnityEngine
         public static void EndVertical() { }
         public static void BeginArea(Rect screenRect) { }
         public static void EndArea() { }
-        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+        public static GUILayoutOption Width(float width) => new GUILayoutOption();
+        public static GUILayoutOption Height(float height) => new GUILayoutOption();
     }
 }

@@ -9,8 +9,8 @@ namespace UnityEngine
     {
         public static bool QuitRequested { get; internal set; }
 
-        public static IEnumerable<GameObject> Objects { get { return Scene.objects.ToArray(); } }
-        public static IEnumerable<GameObject> Roots { get { return Scene.objects.Where(g => g.tr.parentTr == null).ToArray(); } }
+        public static IEnumerable<GameObject> Objects => Scene.objects.ToArray();
+        public static IEnumerable<GameObject> Roots => Scene.objects.Where(g => g.tr.parentTr == null).ToArray();
 
         public static void Reset()
         {
@@ -37,7 +37,7 @@ namespace UnityEngine
         public static void ClickGUI(string text) { GUI.Click(text); }
 
         public static void RegisterScene(string name, Action build) { Scene.builders[name] = build; }
-        public static AsyncOperation LoadScene(string name) { return Scene.RequestLoad(name); }
+        public static AsyncOperation LoadScene(string name) => Scene.RequestLoad(name);
 
         public static void SendPause(bool paused) { Scene.SendAll("OnApplicationPause", paused); }
         public static void SendFocus(bool focused) { Scene.SendAll("OnApplicationFocus", focused); }

@@ -4,16 +4,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
     public static class Input
     {
         static readonly Dictionary<string, int> holds = new Dictionary<string, int>();
@@ -79,19 +69,19 @@ namespace UnityEngine
             string[] keys;
             return defaults.TryGetValue(n, out keys) && keys.Any(set.Contains);
         }
-        static bool Held(string name) { return In(held, Norm(name)); }
+        static bool Held(string name) => In(held, Norm(name));
         static bool Down(string name) { string n = Norm(name); return In(held, n) && !In(prev, n); }
         static bool Up(string name) { string n = Norm(name); return !In(held, n) && In(prev, n); }
 
-        public static bool GetButton(string buttonName) { return Held(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return Down(buttonName); }
-        public static bool GetButtonUp(string buttonName) { return Up(buttonName); }
-        public static bool GetKey(string name) { return Held(name); }
-        public static bool GetKeyDown(string name) { return Down(name); }
-        public static bool GetKeyUp(string name) { return Up(name); }
-        public static bool GetKey(KeyCode key) { return Held(key.ToString()); }
-        public static bool GetKeyDown(KeyCode key) { return Down(key.ToString()); }
-        public static bool GetKeyUp(KeyCode key) { return Up(key.ToString()); }
+        public static bool GetButton(string buttonName) => Held(buttonName);
+        public static bool GetButtonDown(string buttonName) => Down(buttonName);
+        public static bool GetButtonUp(string buttonName) => Up(buttonName);
+        public static bool GetKey(string name) => Held(name);
+        public static bool GetKeyDown(string name) => Down(name);
+        public static bool GetKeyUp(string name) => Up(name);
+        public static bool GetKey(KeyCode key) => Held(key.ToString());
+        public static bool GetKeyDown(KeyCode key) => Down(key.ToString());
+        public static bool GetKeyUp(KeyCode key) => Up(key.ToString());
         public static float GetAxis(string axisName)
         {
             string n = Norm(axisName);
@@ -99,22 +89,16 @@ namespace UnityEngine
             if (axes.TryGetValue(n, out v)) return v;
             return (In(held, n + "+") ? 1f : 0f) - (In(held, n + "-") ? 1f : 0f);
         }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return held.Any(k => !prev.Contains(k)); } }
-        public static string inputString { get { return ""; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { throw new System.ArgumentOutOfRangeException("index"); }
+        public static bool anyKey => held.Count > 0;
+        public static bool anyKeyDown => held.Any(k => !prev.Contains(k));
+        public static Vector3 mousePosition => Vector3.zero;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static int touchCount => 0;
         public static bool multiTouchEnabled { get; set; }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static string[] GetJoystickNames() { return new string[0]; }
-        public static void ResetInputAxes() { Reset(); }
+        public static string[] GetJoystickNames() => new string[0];
     }
 }

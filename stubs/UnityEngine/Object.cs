@@ -12,11 +12,11 @@ namespace UnityEngine
         internal bool destroyed;
         string objName = "";
 
-        public virtual string name { get { return objName; } set { objName = value ?? ""; } }
-        public int GetInstanceID() { return id; }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+        public virtual string name { get => objName; set { objName = value ?? ""; } }
+        public int GetInstanceID() => id;
+        public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -24,14 +24,14 @@ namespace UnityEngine
             if (an || bn) return an && bn;
             return ReferenceEquals(a, b);
         }
-        public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other)
         {
             if (other == null) return IsNull(this);
             return ReferenceEquals(this, other);
         }
-        public override int GetHashCode() { return id; }
+        public override int GetHashCode() => id;
 
         internal virtual Object CloneAsset()
         {
@@ -45,16 +45,13 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Scene.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Scene.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, position, rotation, null);
         }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, null, null, parent); }
+        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, null, null, parent);
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -65,7 +62,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type)
         {

@@ -67,7 +67,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue)
         {
             string v;
@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             Prefs[key] = new KeyValuePair<char, string>('i', value.ToString(CultureInfo.InvariantCulture));
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue)
         {
             string v;
@@ -87,7 +87,7 @@ namespace UnityEngine
         {
             Prefs[key] = new KeyValuePair<char, string>('f', value.ToString("R", CultureInfo.InvariantCulture));
         }
-        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue)
         {
             string v;
@@ -97,7 +97,7 @@ namespace UnityEngine
         {
             Prefs[key] = new KeyValuePair<char, string>('s', value ?? "");
         }
-        public static bool HasKey(string key) { return key != null && Prefs.ContainsKey(key); }
+        public static bool HasKey(string key) => key != null && Prefs.ContainsKey(key);
         public static void DeleteKey(string key) { if (key != null) Prefs.Remove(key); }
         public static void DeleteAll() { Prefs.Clear(); }
     }

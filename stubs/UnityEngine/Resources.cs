@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static string Root
         {
-            get { return root ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+            get => root ?? Path.Combine(AppContext.BaseDirectory, "Resources");
             set { root = value; cache.Clear(); }
         }
 
@@ -46,8 +46,8 @@ namespace UnityEngine
                 ?? entries.FirstOrDefault(e => string.Equals(key(e), name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null) return null;
@@ -61,53 +61,34 @@ namespace UnityEngine
                 var view = LoadView(path);
                 return view == null ? null : view.GetComponent(type);
             }
-            string key = type.FullName + ":" + path;
+            return Cached(type.FullName + ":" + path, () =>
+            {
+                var o = (Object)Activator.CreateInstance(type, true);
+                o.name = path.Substring(path.LastIndexOf('/') + 1);
+                return o;
+            });
+        }
+
+        static Object Cached(string key, Func<Object> make)
+        {
             Object o;
             if (!cache.TryGetValue(key, out o) || o.destroyed)
             {
-                o = (Object)Activator.CreateInstance(type, true);
-                int slash = path.LastIndexOf('/');
-                o.name = slash < 0 ? path : path.Substring(slash + 1);
-                cache[key] = o;
+                o = make();
+                if (o != null) cache[key] = o;
             }
             return o;
         }
-
-        static TextAsset LoadText(string path)
+        static TextAsset LoadText(string path) => (TextAsset)Cached("text:" + path, () =>
         {
-            string key = "text:" + path;
-            Object o;
-            if (cache.TryGetValue(key, out o)) return (TextAsset)o;
-            string file = FindFile(path, false);
-            if (file == null) return null;
-            var t = new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
-            cache[key] = t;
-            return t;
-        }
-
-        static GameObject LoadView(string path)
+            var f = FindFile(path, false);
+            return f == null ? null : new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f));
+        });
+        static GameObject LoadView(string path) => (GameObject)Cached("view:" + path, () =>
         {
-            string key = "view:" + path;
-            Object o;
-            if (cache.TryGetValue(key, out o)) return (GameObject)o;
-            string file = FindFile(path, true);
-            if (file == null) return null;
-            var go = ViewFile.Build(file);
-            cache[key] = go;
-            return go;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return new Object[0];
-            return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
-                .Select(n => Load(path.TrimEnd('/') + "/" + n, systemTypeInstance))
-                .Where(x => x != null && systemTypeInstance.IsInstanceOfType(x)).ToArray();
-        }
+            var f = FindFile(path, true);
+            return f == null ? null : ViewFile.Build(f);
+        });
 
         public static void UnloadAsset(Object assetToUnload)
         {
@@ -172,6 +153,7 @@ namespace UnityEngine
                     stack.Add(go);
                     if (colon < 0) continue;
 
+                    var listed = new HashSet<Component>();
                     foreach (var item in Split(trimmed.Substring(colon + 1), ','))
                     {
                         string spec = item.Trim();
@@ -180,7 +162,10 @@ namespace UnityEngine
                         string typeName = (paren < 0 ? spec : spec.Substring(0, paren)).Trim();
                         var type = Resolve(typeName);
                         if (type == null) throw fail("unknown component type '" + typeName + "'");
-                        var comp = type == typeof(Transform) ? go.tr : go.AddComponent(type);
+                        // a component already added through [RequireComponent] is the one listed
+                        var comp = type == typeof(Transform) ? go.tr
+                            : go.comps.FirstOrDefault(c => c.GetType() == type && !listed.Contains(c)) ?? go.AddComponent(type);
+                        listed.Add(comp);
                         if (paren < 0) continue;
                         if (!spec.EndsWith(")")) throw fail("missing ')' after the fields of " + typeName);
                         foreach (var assign in Split(spec.Substring(paren + 1, spec.Length - paren - 2), ','))

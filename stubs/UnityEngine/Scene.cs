@@ -79,11 +79,15 @@ namespace UnityEngine
                 CallLife(mb, "Awake");
             }
             var b = c as Behaviour;
-            if (b != null && b.on && !b.enableSent && !c.destroyed && c.go.activeInHierarchy)
-            {
-                b.enableSent = true;
-                if (mb != null) CallLife(mb, "OnEnable");
-            }
+            if (b != null && b.on && !c.destroyed && c.go.activeInHierarchy) SendEnabled(b, true);
+        }
+
+        // OnEnable / OnDisable, each once per change.
+        static void SendEnabled(Behaviour b, bool on)
+        {
+            if (b.enableSent == on) return;
+            b.enableSent = on;
+            if (b is MonoBehaviour) CallLife((MonoBehaviour)b, on ? "OnEnable" : "OnDisable");
         }
 
         internal static void ActivationChanged(GameObject go, bool was)
@@ -106,14 +110,8 @@ namespace UnityEngine
         {
             foreach (var c in go.comps.ToArray())
             {
-                var mb = c as MonoBehaviour;
-                if (mb != null) StopCoroutines(co => co.owner == mb);
-                var b = c as Behaviour;
-                if (b != null && b.enableSent)
-                {
-                    b.enableSent = false;
-                    if (mb != null) CallLife(mb, "OnDisable");
-                }
+                if (c is MonoBehaviour) StopCoroutines(co => co.owner == c);
+                if (c is Behaviour) SendEnabled((Behaviour)c, false);
             }
             foreach (var child in go.tr.children.ToArray())
                 if (child.go.activeFlag) Deactivate(child.go);
@@ -124,16 +122,7 @@ namespace UnityEngine
             if (b.go == null || !b.go.inScene || b.destroyed || !b.go.activeInHierarchy) return;
             var mb = b as MonoBehaviour;
             if (mb != null && !mb.awoken) return;
-            if (b.on && !b.enableSent)
-            {
-                b.enableSent = true;
-                if (mb != null) CallLife(mb, "OnEnable");
-            }
-            else if (!b.on && b.enableSent)
-            {
-                b.enableSent = false;
-                if (mb != null) CallLife(mb, "OnDisable");
-            }
+            SendEnabled(b, b.on);
         }
 
         static bool Live(MonoBehaviour mb)
@@ -227,14 +216,7 @@ namespace UnityEngine
                 go.Collect(list, false);
                 foreach (var g in list)
                     foreach (var c in g.comps.ToArray())
-                    {
-                        var b = c as Behaviour;
-                        if (b != null && b.enableSent && !c.destroyed)
-                        {
-                            b.enableSent = false;
-                            if (c is MonoBehaviour) CallLife((MonoBehaviour)c, "OnDisable");
-                        }
-                    }
+                        if (c is Behaviour && !c.destroyed) SendEnabled((Behaviour)c, false);
                 foreach (var g in list)
                     foreach (var c in g.comps.ToArray())
                     {
@@ -253,15 +235,10 @@ namespace UnityEngine
             else if (comp != null)
             {
                 if (comp is Transform) { Debug.LogError("Can't destroy Transform component of '" + comp.name + "'."); return; }
-                var b = comp as Behaviour;
                 var mb = comp as MonoBehaviour;
                 if (comp.go.inScene)
                 {
-                    if (b != null && b.enableSent)
-                    {
-                        b.enableSent = false;
-                        if (mb != null) CallLife(mb, "OnDisable");
-                    }
+                    if (comp is Behaviour) SendEnabled((Behaviour)comp, false);
                     if (mb != null && mb.awoken) CallLife(mb, "OnDestroy");
                 }
                 comp.destroyed = true;

@@ -6,17 +6,17 @@ namespace UnityEngine
         internal static double timeD, unscaledD, levelLoadTime;
         static float scale = 1f;
 
-        public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledD; } }
-        public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoadTime); } }
+        public static float time => (float)timeD;
+        public static float unscaledTime => (float)unscaledD;
+        public static float realtimeSinceStartup => (float)unscaledD;
+        public static float timeSinceLevelLoad => (float)(timeD - levelLoadTime);
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
+        public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
-        public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
+        public static float timeScale { get => scale; set { scale = value < 0f ? 0f : value; } }
 
         internal static void Advance(float dt)
         {

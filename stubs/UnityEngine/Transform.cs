@@ -6,6 +6,7 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
+    // Position is the parent's position plus the local one; rotation and scale are not applied to children.
     public class Transform : Component, IEnumerable
     {
         internal Transform parentTr;
@@ -18,25 +19,19 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentTr == null ? localPosition : parentTr.position + localPosition; }
+            get => parentTr == null ? localPosition : parentTr.position + localPosition;
             set { localPosition = parentTr == null ? value : value - parentTr.position; }
         }
         public Quaternion rotation
         {
-            get { return parentTr == null ? localRotation : parentTr.rotation * localRotation; }
+            get => parentTr == null ? localRotation : parentTr.rotation * localRotation;
             set { localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale
-        {
-            get { return parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale); }
-        }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 forward => rotation * Vector3.forward;
 
-        public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
+        public Transform parent { get => parentTr; set { SetParent(value, true); } }
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -48,12 +43,12 @@ namespace UnityEngine
             parentTr = p;
             if (p != null) p.children.Add(this);
             if (worldPositionStays) { position = pos; rotation = rot; }
-            if (was != go.activeInHierarchy) Scene.ActivationChanged(go, was);
+            Scene.ActivationChanged(go, was);
         }
 
         public Transform root { get { var t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
         public bool IsChildOf(Transform p)
         {
             for (var t = this; t != null; t = t.parentTr) if (t == p) return true;
@@ -65,16 +60,13 @@ namespace UnityEngine
             foreach (var seg in n.Split('/'))
             {
                 if (seg.Length == 0) continue;
-                Transform next = null;
-                foreach (var c in t.children) if (c.go.name == seg) { next = c; break; }
-                if (next == null) return null;
-                t = next;
+                t = t.children.Find(c => c.go.name == seg);
+                if (t == null) return null;
             }
             return t;
         }
-        public Transform FindChild(string n) { return Find(n); }
 
-        public int GetSiblingIndex() { return parentTr == null ? 0 : parentTr.children.IndexOf(this); }
+        public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentTr == null) return;
@@ -88,19 +80,11 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.Self ? rotation * translation : translation;
         }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + p; }
-        public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 }

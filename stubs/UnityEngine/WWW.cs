@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's WWW and WWWForm (plain replacement; real HTTP through HttpClient).
+// Stand-in for the Unity engine's WWW (plain replacement; real HTTP through HttpClient).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,18 +20,14 @@ namespace UnityEngine
         volatile Dictionary<string, string> headersIn = new Dictionary<string, string>();
 
         public string url { get; private set; }
-        public bool isDone { get { return done; } }
-        public string error { get { return err; } }
-        public byte[] bytes { get { return body; } }
-        public string text { get { return Encoding.UTF8.GetString(body); } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public float uploadProgress { get { return done ? 1f : 0f; } }
-        public int bytesDownloaded { get { return body.Length; } }
-        public Dictionary<string, string> responseHeaders { get { return headersIn; } }
-        public Texture2D texture { get { return new Texture2D(2, 2); } }
+        public bool isDone => done;
+        public string error => err;
+        public byte[] bytes => body;
+        public string text => Encoding.UTF8.GetString(body);
+        public float progress => done ? 1f : 0f;
+        public Dictionary<string, string> responseHeaders => headersIn;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -71,23 +67,6 @@ namespace UnityEngine
 
         public void Dispose() { cancel.Cancel(); }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-    }
-
-    public class WWWForm
-    {
-        readonly StringBuilder fields = new StringBuilder();
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
-        public byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
-        public void AddField(string fieldName, string value)
-        {
-            if (fields.Length > 0) fields.Append('&');
-            fields.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-        }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
     }
 }
