@@ -139,6 +139,12 @@ public sealed class GoldStore : ScreenBase
 				PricesRequestFailed();
 			}
 		}
+		// The arrows set an auto-scroll target; the bar moves toward it, eight cards a second.
+		if (bNavAutoScrollEnabled) {
+			UIProgressBar bar = ScrollView.horizontalScrollBar;
+			bar.value = Mathf.MoveTowards(bar.value, fNavAutoScrollTarget, 8f * fNavAutoScrollStep * Time.unscaledDeltaTime);
+			bNavAutoScrollEnabled = Mathf.Abs(bar.value - fNavAutoScrollTarget) > 0.001f;
+		}
 		UpdateScrollButtons();
 	}
 
@@ -282,10 +288,10 @@ public sealed class GoldStore : ScreenBase
 		}
 		InputCtrl.PopWindowFocus(transform);
 		gameObject.SetActive(false);
-		// Closed is always sent; Canceled is sent as well only on failure.
+		// Closed is always sent; Cancelled is sent as well only on failure.
 		SendMessageUpwards("OnBuyGoldPopupClosed", gameObject, SendMessageOptions.DontRequireReceiver);
 		if (!bResult) {
-			SendMessageUpwards("OnBuyGoldPopupCanceled", gameObject, SendMessageOptions.DontRequireReceiver);
+			SendMessageUpwards("OnBuyGoldPopupCancelled", gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -276,6 +276,12 @@ public sealed class ScreenStore : ScreenBase
 			SetVIPButtonClose ();
 			StorePanel.getVip = false;
 		}
+		// The arrows set an auto-scroll target; the bar moves toward it, eight cards a second.
+		if (bNavAutoScrollEnabled) {
+			UIProgressBar bar = ScrollView.horizontalScrollBar;
+			bar.value = Mathf.MoveTowards(bar.value, fNavAutoScrollTarget, 8f * fNavAutoScrollStep * Time.unscaledDeltaTime);
+			bNavAutoScrollEnabled = Mathf.Abs(bar.value - fNavAutoScrollTarget) > 0.001f;
+		}
 		UpdateScrollButtons();
 	}
 
