@@ -371,7 +371,7 @@ public class GachaManager : MonoBehaviour {
 		
 		if (charmNumbers.Length > 0)
 		{
-			int prizeIndex = UnityEngine.Random.Range(0, charmNumbers.Length-1);
+			int prizeIndex = UnityEngine.Random.Range(0, charmNumbers.Length);
 			return _mysteryBox.charms[charmNumbers[prizeIndex]];
 		}
 		else

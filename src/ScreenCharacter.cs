@@ -79,15 +79,20 @@ public sealed class ScreenCharacter : ScreenBase
             }
         }
         // Links neighbouring panels so joystick left and right move through the list in array
-        // order. The first panel has no Left and the last has no Right.
+        // order. The first panel has no Left and the last has no Right; dev-only slots have no
+        // panel.
         for (int i = 0; i < _panels.Length; i++)
         {
+            if (_panels[i] == null)
+            {
+                continue;
+            }
             JoystickNav component2 = _panels[i].GetComponent<JoystickNav>();
-            if (0 < i)
+            if (0 < i && _panels[i - 1] != null)
             {
                 component2.Left = _panels[i - 1].GetComponent<JoystickNav>();
             }
-            if (_panels.Length - 1 > i)
+            if (_panels.Length - 1 > i && _panels[i + 1] != null)
             {
                 component2.Right = _panels[i + 1].GetComponent<JoystickNav>();
             }
@@ -373,6 +378,16 @@ public sealed class ScreenCharacter : ScreenBase
                 num = 0;
             }
             _curIndex = -1;
+        }
+        // Dev-only heroes have no panel: step over them, or back from the end of the list.
+        int step = iDir;
+        while (0 != step && _panels[num] == null)
+        {
+            if (0 > num + step || _panels.Length <= num + step)
+            {
+                step = -step;
+            }
+            num += step;
         }
         ShowCharacter(num);
         // Maps the index to 0..1 and clamps it to 0.05..0.95, the same limits UpdateScrollButtons

@@ -20,6 +20,12 @@ public class TaskManager : MonoSingletion<TaskManager>
 		TextAsset asset = Resources.Load("Task") as TextAsset;
 		XmlReader reader = XmlReader.Create(new StringReader(asset.text));
 		rootElement = XElement.Load(reader);
+		// Every task of the file is accepted from the start, so progress counts before the task
+		// screen is first opened.
+		foreach (XElement element in rootElement.Elements("Task"))
+		{
+			GetTask((string)element.Attribute("id"));
+		}
 		// After this, every MesManager.Check reaches all accepted tasks.
 		MonoSingletion<MesManager>.Instance.checkEvent += CheckTask;
 	}
