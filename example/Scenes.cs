@@ -94,8 +94,9 @@ public static class Scenes
 
 		GameObject controllerObject = Child(null, "Controller");
 		controllerObject.SetActive(false);
-		controllerObject.AddComponent<Controller>();
+		// GameController starts before Controller.Start disables it, so its references are set on the menus too.
 		controllerObject.AddComponent<GameController>().mainCamera = cameraController;
+		controllerObject.AddComponent<Controller>();
 		UIController ui = controllerObject.AddComponent<UIController>();
 		ui.UIRootObject = uiRoot;
 		ui.Fisheye = fisheye;

@@ -13,6 +13,9 @@ public abstract class UITweener : MonoBehaviour
 
 	// Called when a Once tween reaches its end.
 	[System.NonSerialized] public System.Action onFinishedAction;
+	// As NGUI's tweens have it: a message sent to this object when a Once tween reaches its end.
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 
 	bool mStarted;
 	float mDelayLeft;
@@ -66,6 +69,7 @@ public abstract class UITweener : MonoBehaviour
 		if (finished) {
 			enabled = false;
 			if (onFinishedAction != null) onFinishedAction();
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
