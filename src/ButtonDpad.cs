@@ -1,7 +1,29 @@
 using UnityEngine;
 
+/// <summary>
+/// One direction of the on-screen d-pad: current and highlighted while a finger holds it.
+/// </summary>
 public class ButtonDpad : MonoBehaviour
 {
-	public bool IsCurrent() { throw new System.NotImplementedException(); }
-	public void UnHighlight() { throw new System.NotImplementedException(); }
+	public GameObject Hilite;
+
+	private bool _current;
+
+	void OnPress(bool isPressed)
+	{
+		_current = isPressed;
+		if (Hilite != null) {
+			Hilite.SetActive(isPressed);
+		}
+	}
+
+	public bool IsCurrent()
+	{
+		return _current;
+	}
+
+	public void UnHighlight()
+	{
+		OnPress(false);
+	}
 }

@@ -9,7 +9,7 @@ public sealed class GenPop : MonoBehaviour
 	public UISprite Frame;
 
 	private GenPopCallback Callback;
-	private int _numButtons;
+	private int _numButtons = 2;
 
 	public JoystickNav scNavYes;
 	public JoystickNav scNavNo;
@@ -18,7 +18,6 @@ public sealed class GenPop : MonoBehaviour
 
 	void Start ()
 	{
-		_numButtons = 2;
 		InputCtrl.backPressedEvent += ActionBack;
 	}
 

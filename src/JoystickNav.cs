@@ -55,6 +55,8 @@ public sealed class JoystickNav : MonoBehaviour
 
 	public void Activate()
 	{
+		Hilite.SetActive(true);
+		bEnabled = true;
 	}
 
 	/// <summary>
