@@ -611,7 +611,7 @@ public partial class GameController : FiniteStateMachine<GameController.State>
         }
         else {
             // Off-grid lookups return a fresh empty TileSet instead of throwing. Neighbour checks
-            // at the board edge therefore see no static tile and no dynamic list.
+            // at the board edge therefore see no static tile and no dynamic tiles.
             tileArray = new TileSet();
         }
         return tileArray;
@@ -1100,8 +1100,8 @@ public partial class GameController : FiniteStateMachine<GameController.State>
         try {
             for (gridPos.y = 0; gridPos.y < gridSizeY; gridPos.y++) {
                 for (gridPos.x = 0; gridPos.x < gridSizeX; gridPos.x++) {
-                    // This throws on cells whose dynamic list was never created. The catch then
-                    // stops the whole initial dynamic-cell refinement pass at that point.
+                    // Only a cell whose TileSet failed to load throws here; the catch then stops
+                    // the whole initial dynamic-cell refinement pass at that point.
                     if (_gridTiles[gridPos.x, gridPos.y].dynamicTiles.Count > 0) {
                         RefineTile(gridPos);
                     }

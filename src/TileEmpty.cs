@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// A dug-out cell; anything may move in. Its direction names the sides that show an edge.
+/// </summary>
 public class TileEmpty : TileBasic
 {
 }

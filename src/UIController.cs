@@ -179,22 +179,41 @@ public class UIController : MonoBehaviour
 		if (_hud == null) {
 			return;
 		}
+		UnloadIntroOverlay();
 		_hud = null;
 		GameController gameController = GameController.GetInstance();
 		gameController.DestroyHUD();
 		gameController.enabled = false;
 		Time.timeScale = 1f;
-		_history.Clear();
+		// The menus that led to the level stay, so Back still leads out of the level select.
+		int level = _history.IndexOf("game");
+		if (level >= 0) {
+			_history.RemoveRange(level, _history.Count - level);
+		}
 	}
 
 	public void FadeToBlack(Action callback)
 	{
-		throw new NotImplementedException();
+		StartCoroutine(Fade(callback));
+	}
+
+	// A black sheet over everything turns opaque in half a second, then the callback runs.
+	IEnumerator Fade(Action callback)
+	{
+		GameObject fader = LoadOverlay("UI/Overlays/Fader");
+		UIWidget sheet = fader.GetComponent<UIWidget>();
+		for (float t = 0f; t < 0.5f; t += Time.unscaledDeltaTime) {
+			sheet.alpha = t / 0.5f;
+			yield return null;
+		}
+		Destroy(fader);
+		callback();
 	}
 
 	public void FinishLevel()
 	{
-		throw new NotImplementedException();
+		Umeng.GA.FinishLevel("level" + scVars.gameLevel);
+		MoveForward("results");
 	}
 
 	public void ResetControllerConfig(GameController.ControlsConfiguration controls, bool dpadOnLeft)
@@ -225,6 +244,8 @@ public class UIController : MonoBehaviour
 		Destroy(_intro);
 		_intro = null;
 		Controller.GetInstance().ResumeTime();
+		// Play starts once the camera reaches the miner.
+		CameraController.PanTo(PanTarget.Player);
 	}
 
 	public void LoadTutorial(string name, Action onDismiss)
