@@ -16,7 +16,7 @@ public static class Program
 		}
 		Host.Reset();
 		Scenes.Start();
-		Host.Frames(3);
+		Host.Frames(70);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			if (line.Trim() == "quit") {
