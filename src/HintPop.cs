@@ -58,6 +58,8 @@ public sealed class HintPop : MonoBehaviour
 
 	private void ActionNo()
 	{
+		// Back and every way out of the buy panel come here: time runs again.
+		Controller.GetInstance().ResumeTime();
 		UIController.GetInstance().UnloadHint();
 	}
 
@@ -202,8 +204,8 @@ public sealed class HintPop : MonoBehaviour
 				rtScore.gameObject.SetActive(true);
 				rtScore.PlayTweens();
 			}
+			ActionBack();
 		}
-		ActionBack();
 	}
 
 	public void ActionNoPowerup()

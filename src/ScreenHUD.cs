@@ -30,6 +30,7 @@ public class ScreenHUD : MonoBehaviour
 	public GameObject PowerupBlue;
 	public GameObject PowerupYellow;
 	public GameObject PowerupRed;
+	public GameObject Hint;
 	public GameObject Score2xMark;
 	public UITweener ClockWarning;
 	public GameObject Controls;
@@ -40,6 +41,7 @@ public class ScreenHUD : MonoBehaviour
 
 	private float _messageLeft;
 	private Vector2 _slid;
+	private GameObject _tutorial;
 
 	void Awake()
 	{
@@ -47,6 +49,13 @@ public class ScreenHUD : MonoBehaviour
 		Listen(DpadControl.Down, -Vector2.up);
 		Listen(DpadControl.Left, -Vector2.right);
 		Listen(DpadControl.Right, Vector2.right);
+		Use(PowerupGreen, TileId.FreeFloat);
+		Use(PowerupBlue, TileId.StopTime);
+		Use(PowerupYellow, TileId.Score2x);
+		Use(PowerupRed, TileId.Dynamite);
+		UIEventListener.Get(Hint).onClick = delegate(GameObject go) {
+			UIController.GetInstance().LoadHint();
+		};
 		UIEventListener slide = UIEventListener.Get(Slide);
 		slide.onDrag = OnSlide;
 		slide.onPress = delegate(GameObject go, bool pressed) {
@@ -54,6 +63,13 @@ public class ScreenHUD : MonoBehaviour
 			if (!pressed) {
 				StartCoroutine(ReleaseDPad());
 			}
+		};
+	}
+
+	private void Use(GameObject button, TileId powerup)
+	{
+		UIEventListener.Get(button).onClick = delegate(GameObject go) {
+			GameController.GetInstance().GetPlayer().TriggerPowerup(powerup);
 		};
 	}
 
@@ -92,6 +108,14 @@ public class ScreenHUD : MonoBehaviour
 
 	void Update()
 	{
+		// The tips popup's prop: one dynamite, score x2 or freeze, its button shown.
+		if (isZhaYao || isShuangBei || isBingDong) {
+			TileId prop = isZhaYao ? TileId.Dynamite : isShuangBei ? TileId.Score2x : TileId.StopTime;
+			isZhaYao = isShuangBei = isBingDong = false;
+			GameController.GetInstance().GetPowerUpManager().MakeAvailable(prop);
+			GameObject.Find("/Inventory").GetComponent<Inventory>().AddItem(prop, 1);
+			RefreshPowerUps();
+		}
 		if (_messageLeft > 0f) {
 			_messageLeft -= Time.unscaledDeltaTime;
 			if (_messageLeft <= 0f) {
@@ -110,6 +134,17 @@ public class ScreenHUD : MonoBehaviour
 		ResetClockAnimation();
 		HideMessage();
 		DpadControl.Reset();
+		LoadTutorialOverlay();
+	}
+
+	// The overlay that the level names, afresh at step 0 for each start.
+	private void LoadTutorialOverlay()
+	{
+		if (_tutorial != null) {
+			Destroy(_tutorial);
+		}
+		string overlay = Controller.GetInstance().GetLevelTutorialOverlay();
+		_tutorial = string.IsNullOrEmpty(overlay) ? null : NGUITools.AddChild(gameObject, Resources.Load("UI/Tutorials/" + overlay, typeof(GameObject)) as GameObject);
 	}
 
 	public void RefreshPowerUps()
@@ -130,6 +165,11 @@ public class ScreenHUD : MonoBehaviour
 	{
 		Controls.SetActive(true);
 		RefreshPowerUps();
+		// The level's tutorial is the number of its tip in teachLog, shown with time stopped.
+		if (int.TryParse(Controller.GetInstance().GetLevelTutorial(), out TilePlayer.teachIndex)) {
+			Time.timeScale = 0f;
+			UIController.GetInstance().MyLoadScreen("MyTutorial");
+		}
 	}
 
 	public void SetForCooldown()

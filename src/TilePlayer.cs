@@ -30,6 +30,9 @@ public class TilePlayer : TileDynamic
 	private bool _exited;
 	private InputMask _ignored = InputMask.NONE;
 	private InputMask _allowedOnly = InputMask.NONE;
+	// The pad's power-up buttons, as the tutorials read them.
+	private static readonly string[] _powerupKeys = { "PowerupGreen", "PowerupBlue", "PowerupYellow", "PowerupRed" };
+	private static readonly TileId[] _powerupKeyIds = { TileId.Dynamite, TileId.StopTime, TileId.FreeFloat, TileId.Score2x };
 
 	public bool IsGrabbing()
 	{
@@ -38,6 +41,20 @@ public class TilePlayer : TileDynamic
 
 	public void ResolveInput()
 	{
+		// No moves or power-up keys while the spyglass looks around or a tutorial waits for its
+		// power-up (the tutorial reads that key itself).
+		bool locked = _allowedOnly != InputMask.NONE || controller.mainCamera.CurrentTarget == PanTarget.FreeFloat;
+		for (int i = 0; i < _powerupKeys.Length && !locked; i++) {
+			if (InputCtrl.GetButtonDown(_powerupKeys[i])) {
+				TriggerPowerup(_powerupKeyIds[i]);
+			}
+		}
+		if (locked) {
+			_queued.Clear();
+			_held = IntVector2.zero;
+			GrabAxis = Vector2.zero;
+			return;
+		}
 		Vector2 dpad = controller.GetDpadState();
 		float x = dpad.x + InputCtrl.GetAxis("Horizontal");
 		float y = dpad.y + InputCtrl.GetAxis("Vertical");
@@ -111,15 +128,34 @@ public class TilePlayer : TileDynamic
 		return 0f;
 	}
 
-	public void TriggerPowerup(TileId id) { throw new System.NotImplementedException(); }
+	/// <summary>
+	/// Uses one of the inventory's power-ups when it is available, in stock, not masked and not
+	/// already running.
+	/// </summary>
+	public void TriggerPowerup(TileId id)
+	{
+		InputMask input = id == TileId.Dynamite ? InputMask.DYNAMITE : id == TileId.StopTime ? InputMask.FREEZE : id == TileId.FreeFloat ? InputMask.SPYGLASS : InputMask.NONE;
+		if (_allowedOnly != InputMask.NONE ? input != _allowedOnly : input != InputMask.NONE && input == _ignored) {
+			return;
+		}
+		PowerUpManager powerUps = controller.GetPowerUpManager();
+		Inventory inventory = GameObject.Find("/Inventory").GetComponent<Inventory>();
+		if (powerUps.IsAvailable(id) && inventory.GetItemCount(id) > 0 && powerUps.Use(id)) {
+			inventory.ConsumeItem(id, 1);
+		}
+	}
 
+	// NONE lifts every mask.
 	public void IgnoreInputs(InputMask mask)
 	{
 		_ignored = mask;
+		_allowedOnly = InputMask.NONE;
 	}
 
+	// Only that power-up stays on: no moves, no other power-up, its key left to the tutorial.
 	public void IgnoreInputsExcept(InputMask mask)
 	{
 		_allowedOnly = mask;
+		_ignored = InputMask.NONE;
 	}
 }
