@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An unseen marker: the first time the miner steps on it, the HUD's tutorial overlay moves on a
+/// An unseen marker: the first time the miner stands on it, the HUD's tutorial overlay moves on a
 /// step.
 /// </summary>
 public class TileTutorialTrigger : TileDynamic
@@ -11,14 +11,17 @@ public class TileTutorialTrigger : TileDynamic
 		return true;
 	}
 
-	public override void OnDynamicTileEnter(TileDynamic tile)
+	// Checked after the miner's move, so the overlay finds him on this cell (a chest goes beside it).
+	protected override bool Step()
 	{
-		if (tile is TilePlayer && !killed) {
-			controller.Kill(this, tile);
+		TilePlayer player = controller.GetPlayer();
+		if (player != null && player.tileGridPosition == tileGridPosition) {
+			controller.Kill(this, player);
 			TutorialOverlay overlay = FindObjectOfType<TutorialOverlay>();
 			if (overlay != null) {
 				overlay.Trigger();
 			}
 		}
+		return false;
 	}
 }

@@ -50,13 +50,13 @@ public sealed class TutorialDynamite : TutorialOverlay
 			Controller.GetInstance().PauseTime();
 			
 			Inventory _inventory = GameObject.Find("/Inventory").GetComponent<Inventory>();
-			// Ensures one dynamite can be used: unlocks it if locked, otherwise tops the inventory
-			// up to at least one.
+			// Ensures one dynamite can be used: unlocks it if locked, then tops the inventory up to
+			// at least one (unlocking may leave none).
 			if (!GameController.GetInstance().GetPowerUpManager().IsAvailable(TileId.Dynamite))
 			{
 				GameController.GetInstance().GetPowerUpManager().MakeAvailable(TileId.Dynamite);
 			}
-			else if (_inventory.GetItemCount(TileId.Dynamite) < 1)
+			if (_inventory.GetItemCount(TileId.Dynamite) < 1)
 			{
 				_inventory.AddItem(TileId.Dynamite, 1);
 			}
@@ -96,6 +96,8 @@ public sealed class TutorialDynamite : TutorialOverlay
 				GameController.GetInstance().GetPlayer().IgnoreInputs(TilePlayer.InputMask.NONE);
 				
 				_waitingForPowerup = false;
+				// A use from the HUD's button moves on past the wait as the key does in Update.
+				step = 3;
 				
 				Controller.GetInstance().ResumeTime();
 			}

@@ -54,12 +54,12 @@ public sealed class TutorialFreeze : TutorialOverlay
                 InputCtrl.TutorialIsActive();
             Controller.GetInstance().PauseTime();
             
-            // Guarantees one StopTime charge, either by unlocking the power-up or adding one item.
+            // Guarantees one StopTime charge: unlocks the power-up, then adds one item if none.
             if (!GameController.GetInstance().GetPowerUpManager().IsAvailable(TileId.StopTime))
             {
                 GameController.GetInstance().GetPowerUpManager().MakeAvailable(TileId.StopTime);
             }
-                else if (InventoryConnect.GetItemCount(TileId.StopTime) < 1)
+                if (InventoryConnect.GetItemCount(TileId.StopTime) < 1)
             {
                 InventoryConnect.AddItem(TileId.StopTime, 1);
             }
@@ -84,7 +84,7 @@ public sealed class TutorialFreeze : TutorialOverlay
 			{
 				GameController.GetInstance().GetPowerUpManager().MakeAvailable(TileId.StopTime);
 			}
-			else if (InventoryConnect.GetItemCount(TileId.StopTime) < 1)
+			if (InventoryConnect.GetItemCount(TileId.StopTime) < 1)
 			{
 				InventoryConnect.AddItem(TileId.StopTime, 1);
             }

@@ -50,13 +50,13 @@ public sealed class TutorialSpyglass : TutorialOverlay
 				InputCtrl.TutorialIsActive();
 				Controller.GetInstance().PauseTime();
 				Inventory component = GameObject.Find("/Inventory").GetComponent<Inventory>();
-				// Grants exactly one use: unlocks the power-up if locked, otherwise tops the
-				// inventory up to one only when it is empty.
+				// Grants one use: unlocks the power-up if locked, then tops the inventory up to
+				// one when it is empty (unlocking may leave none).
 				if (!GameController.GetInstance().GetPowerUpManager().IsAvailable(TileId.FreeFloat))
 				{
 					GameController.GetInstance().GetPowerUpManager().MakeAvailable(TileId.FreeFloat);
 				}
-				else if (component.GetItemCount(TileId.FreeFloat) < 1)
+				if (component.GetItemCount(TileId.FreeFloat) < 1)
 				{
 					component.AddItem(TileId.FreeFloat, 1);
 				}
@@ -84,6 +84,8 @@ public sealed class TutorialSpyglass : TutorialOverlay
 			GameController.GetInstance().GetPlayer().IgnoreInputs(TilePlayer.InputMask.NONE);
 			GameController.GetInstance().EnablePowerUpsInHUD(true, true, true, true);
 			_waitingForPowerup = false;
+			// Step 1 stopped time; as in the other lessons the use starts it again.
+			Controller.GetInstance().ResumeTime();
 		}
 	}
 

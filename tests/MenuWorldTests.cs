@@ -22,8 +22,8 @@ public class MenuWorldTests
 		Controller controller = Controller.GetInstance();
 		Assert.Equal(1, PlayerPrefs.GetInt(controller.Version));
 		Assert.False(controller.GetGameController().enabled);
-		// Cave1 and Cave2 have two levels each; DevCave is not counted.
-		Assert.Equal(12, controller.StarsAvailable);
+		// Cave1 and Cave2 have two levels each and Tutorial six; DevCave is not counted.
+		Assert.Equal(30, controller.StarsAvailable);
 		Assert.Contains("resume", Umeng.Analytics.Events);
 		Assert.Contains("worlds/Caves/Cave2/Lock/Required: 3", Harness.Run("show"));
 	}
@@ -95,7 +95,7 @@ public class MenuWorldTests
 		Controller controller = Controller.GetInstance();
 		controller.RefreshTotalStars();
 		Assert.Equal(4, controller.StarsCollected);
-		Assert.Equal(12, controller.StarsAvailable);
+		Assert.Equal(30, controller.StarsAvailable);
 		// Unlocked, Cave2 opens its level select.
 		Harness.Run("screen title", "frames 3", "tap worlds/Caves/Cave2", "frames 3");
 		Assert.Equal("Cave2", controller.GetLevelFlow().name);
