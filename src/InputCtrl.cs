@@ -44,22 +44,12 @@ public static class InputCtrl
 			if (owner is Component && (target == null || !target.gameObject.activeInHierarchy)) {
 				continue;
 			}
-			if (window != null && (target == null || !IsInside(target.transform, window))) {
+			if (window != null && (target == null || !target.transform.IsChildOf(window))) {
 				continue;
 			}
 			((BackPressedDelegate)handlers[i])();
 			return;
 		}
-	}
-
-	private static bool IsInside(Transform t, Transform window)
-	{
-		for (; t != null; t = t.parent) {
-			if (t == window) {
-				return true;
-			}
-		}
-		return false;
 	}
 
 	private static Transform TopWindow()

@@ -167,7 +167,7 @@ public class ScreenHUD : MonoBehaviour
 		RefreshPowerUps();
 		// The level's tutorial is the number of its tip in teachLog, shown with time stopped.
 		if (int.TryParse(Controller.GetInstance().GetLevelTutorial(), out TilePlayer.teachIndex)) {
-			Time.timeScale = 0f;
+			Controller.GetInstance().PauseTime();
 			UIController.GetInstance().MyLoadScreen("MyTutorial");
 		}
 	}
