@@ -59,6 +59,11 @@ public static class Program
 			return string.Empty;
 		case "screen":
 			UIController.GetInstance().MoveForward(words[1]);
+			// The rows a screen adds in its Start start in the frame after.
+			Host.Frames(2);
+			return string.Empty;
+		case "send":
+			Find(words[1]).SendMessage(words[2], Argument(words.Length > 3 ? Rest(words, 3) : null));
 			Host.Frame();
 			return string.Empty;
 		case "show":
@@ -67,21 +72,44 @@ public static class Program
 		return "unknown command: " + words[0] + "\n";
 	}
 
+	// A message's argument as a plug-in sends it: none, true/false, or text.
+	static object Argument(string text)
+	{
+		bool flag;
+		return text != null && bool.TryParse(text, out flag) ? flag : text;
+	}
+
 	static string Rest(string[] words, int from)
 	{
 		return string.Join(" ", words, from, words.Length - from);
 	}
 
 	/// <summary>
-	/// A path below the UI root (the screens and overlays), or a scene path such as /Controller.
+	/// A path below the UI root (the screens and overlays), or a scene path such as /Controller;
+	/// "#N" after the last name picks the Nth object of that name (from 1).
 	/// </summary>
 	public static GameObject Find(string path)
 	{
+		int mark = path.LastIndexOf('#');
+		if (mark > 0 && path.LastIndexOf('/') < mark) {
+			return Nth(path.Substring(0, mark), int.Parse(path.Substring(mark + 1)));
+		}
 		GameObject go = path.StartsWith("/") ? GameObject.Find(path) : GameObject.Find("/UI Root/" + path);
 		if (go == null) {
 			throw new ArgumentException("nothing at " + path);
 		}
 		return go;
+	}
+
+	static GameObject Nth(string path, int n)
+	{
+		int slash = path.LastIndexOf('/');
+		foreach (Transform child in Find(path.Substring(0, slash)).transform) {
+			if (child.name == path.Substring(slash + 1) && --n == 0) {
+				return child.gameObject;
+			}
+		}
+		throw new ArgumentException("no such object: " + path + "#" + n);
 	}
 
 	/// <summary>

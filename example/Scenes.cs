@@ -34,6 +34,8 @@ public static class Scenes
 		Preload preload = root.AddComponent<Preload>();
 		preload.goCopyright = Child(root, "Copyright");
 		preload.goLoading = Child(root, "Loading");
+		preload.goLoading.AddComponent<UISprite>();
+		preload.goLoading.AddComponent<loaldingControl>();
 		preload.goWatermark = Child(root, "Watermark");
 		root.SetActive(true);
 	}

@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class CameraController : MonoBehaviour
 {
-	public float viewsizeY = 6f;
+	public float viewsizeY = 9f;
 	public bool ZoomIn;
-	public float zoomedOutSizeY = 6f;
+	public float zoomedOutSizeY = 9f;
 	public float zoomedInSizeY = 3f;
 	public float panTime = 0.5f;
 	public Color CornersColor = Color.black;

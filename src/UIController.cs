@@ -170,7 +170,8 @@ public class UIController : MonoBehaviour
 		}
 		_screenName = name;
 		ScreenBase screen = _screen.GetComponent<ScreenBase>();
-		Rest.ErrorCallback = screen != null ? new Action<string, Action>(screen.OnNetworkError) : null;
+		// A screen that is not a ScreenBase opts out of network errors.
+		Rest.ErrorCallback = screen != null ? new Action<string, Action>(screen.OnNetworkError) : delegate(string reason, Action retry) { };
 		return true;
 	}
 

@@ -104,7 +104,8 @@ public class BackendTests
 	public void AFailingReasonShowsTheNetworkErrorPopupWhoseRetryResends()
 	{
 		Harness.StartGame();
-		using (Server server = new Server("{\"results\":\"failure\",\"reason\":\"busy\"}", Success)) {
+		const string Busy = "{\"results\":\"failure\",\"reason\":\"busy\"}";
+		using (Server server = new Server(Busy, Success, Busy)) {
 			string got = null;
 			Rest.Request("events/session", null, answer => got = answer);
 			Assert.True(Until(() => Popup() != null));
@@ -116,6 +117,17 @@ public class BackendTests
 			string[] sent = server.Got.ToArray();
 			Assert.Equal(2, sent.Length);
 			Assert.Equal(sent[0], sent[1]);
+			Assert.Null(Popup());
+
+			// The tasks screen is no ScreenBase: it opts out, and nothing throws.
+			List<string> errors = new List<string>();
+			Action<string> record = line => { if (line.StartsWith("Error")) errors.Add(line); };
+			UnityEngine.Debug.Logged += record;
+			Harness.Run("screen tasks");
+			Rest.Request("events/session", null, answer => got = answer);
+			Until(() => server.Got.Count == 3 && Popup() != null, 1);
+			UnityEngine.Debug.Logged -= record;
+			Assert.Empty(errors);
 			Assert.Null(Popup());
 		}
 	}

@@ -119,7 +119,9 @@ public class HeroTaskTests
 		Harness.StartGame();
 		GachaManager gacha = GachaManager.GetInstance();
 		foreach (MysteryBox.CharmInfo charm in gacha.GetCharms()) {
-			gacha.CompleteCollection(charm.ID);
+			if ((charm.type & MysteryBox.BoxAttribute.CHARM) != 0) {
+				gacha.CompleteCollection(charm.ID);
+			}
 		}
 		Assert.Equal(0, gacha.CharmInventoryAvailable());
 		// Reward boxes have no power-up or currency odds of their own.
@@ -150,7 +152,7 @@ public class HeroTaskTests
 	{
 		Harness.StartGame();
 		Diamonds(10);
-		Harness.Run("screen tasks", "frames 1", "tap tasks/Content/Task1/Claim");
+		Harness.Run("screen tasks", "tap tasks/Content/Task1/Claim");
 		Assert.False(Active("tasks/Content/Task1/Claim"));
 		Assert.True(Active("tasks/Content/Task1/Done"));
 		// Opened again, the claimed task offers no claim; more diamonds change nothing.

@@ -44,20 +44,20 @@ public class MenuWidgetTests
 		Harness.StartGame();
 		// an unavailable language falls back to Chinese
 		Assert.Equal("Chinese", ScreenLanguage.ValidateLanguage("Japanese"));
-		Localization.language = "Chinese";
-		Harness.Run("screen language", "frames 1");
+		Localization.language = "English";
+		Harness.Run("screen language");
 		Assert.Equal(9, Program.Find("language/Grid").transform.childCount);
 		Assert.Null(Language("Japanese"));
-		Assert.True(Language("Chinese").Checkmark.enabled);
-		Assert.False(Language("English").Checkmark.enabled);
-		Assert.Equal("语言", Get<UILabel>("language/Title").text);
-
-		Harness.Run("tap language/Grid/Language Button(Clone)");
 		Assert.True(Language("English").Checkmark.enabled);
-		Assert.Equal("btn_level_gold", Language("English").GetComponent<UISprite>().spriteName);
 		Assert.False(Language("Chinese").Checkmark.enabled);
-		Assert.Equal("English", PlayerPrefs.GetString("Language"));
 		Assert.Equal("Language", Get<UILabel>("language/Title").text);
+
+		Harness.Run("tap language/Grid/Language Button(Clone)#5");
+		Assert.True(Language("Chinese").Checkmark.enabled);
+		Assert.Equal("btn_level_gold", Language("Chinese").GetComponent<UISprite>().spriteName);
+		Assert.False(Language("English").Checkmark.enabled);
+		Assert.Equal("Chinese", PlayerPrefs.GetString("Language"));
+		Assert.Equal("语言", Get<UILabel>("language/Title").text);
 		Harness.Run("key Back");
 		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
 	}

@@ -48,6 +48,7 @@ public class PowerupTests
 		Harness.Run("frames 75");
 		Assert.Equal("# @  y..e#", Row(1));
 		int clock = Game.GetTimeLeft();
+		float view = Game.mainCamera.viewsizeY;
 
 		Harness.Run("tap game/Controls/Powerups/Green", "frames 1");
 		Assert.Equal("freefloat", UIController.GetInstance().CurrentScreenName);
@@ -62,6 +63,7 @@ public class PowerupTests
 		Harness.Run("key OK", "frames 2");
 		Assert.Equal("game", UIController.GetInstance().CurrentScreenName);
 		Assert.Equal(PanTarget.Player, Game.mainCamera.CurrentTarget);
+		Assert.Equal(view, Game.mainCamera.viewsizeY);
 		string hud = Harness.Run("show");
 		foreach (string colour in new[] { "Green", "Blue", "Yellow", "Red" }) {
 			Assert.Contains("game/Controls/Powerups/" + colour + "/Count: 0", hud);
@@ -90,8 +92,10 @@ public class PowerupTests
 		Harness.Run("tap game/Controls/Hint", "tap HintPop/Blue", "tap HintPop/Buy/Yes", "frames 1");
 		Assert.Contains("HintPop/BuyGold/goldstore(Clone)/Title", Harness.Run("show"));
 		Assert.Equal(0f, Time.timeScale);
-		Harness.Run("tap HintPop/BuyGold/goldstore(Clone)/Back", "frames 1");
+		// Back in the gold store leaves it as its close button does, and the level goes on.
+		Harness.Run("key Back", "frames 1");
 		Assert.Null(GameObject.Find("/UI Root/HintPop"));
+		Assert.NotNull(GameObject.Find("/UI Root/game"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0, Stock.GetItemCount(TileId.StopTime));
 		Assert.Equal(5, Stock.GetItemCount(TileId.Premium));

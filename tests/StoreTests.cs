@@ -138,28 +138,23 @@ public class StoreTests : IDisposable
 	public void VideoRewardsFollowTheAdServiceAnswers()
 	{
 		Open("video");
-		GameObject video = UI("video");
 		Assert.EndsWith("5", Text("video/Default"));
 		Harness.Run("tap video/Chest");
 		Assert.True(Active("video/Loading"));
-		video.SendMessage("VideoEventComplete", "CLOSE_FINISHED");
-		Harness.Run("frames 1");
+		Harness.Run("send video VideoEventComplete CLOSE_FINISHED");
 		Assert.True(Active("video/GotChest"));
 		Assert.Equal(1, Inv.GetItemCount(TileId.Token_Reward));
 		Assert.Equal("1", Text("video/Chests"));
 
 		Harness.Run("tap video/Gold");
-		video.SendMessage("VideoEventComplete", "CLOSE_FINISHED");
-		Harness.Run("frames 1");
+		Harness.Run("send video VideoEventComplete CLOSE_FINISHED");
 		Assert.Equal("1", Text("video/Premium"));
 		Assert.Equal(3, PlayerPrefs.GetInt("vCur"));
 
 		Harness.Run("tap video/Gold");
-		video.SendMessage("VideoEventComplete", "CLOSE_ABORTED");
-		Harness.Run("frames 1");
+		Harness.Run("send video VideoEventComplete CLOSE_ABORTED");
 		Assert.True(Active("video/Aborted"));
-		video.SendMessage("VideoEventIsAvailable", false);
-		Harness.Run("frames 1");
+		Harness.Run("send video VideoEventIsAvailable false");
 		Assert.True(Active("video/NoVideo"));
 		Assert.Equal(3, PlayerPrefs.GetInt("vCur"));
 
