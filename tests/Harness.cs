@@ -23,6 +23,8 @@ public static class Harness
 		Environment.SetEnvironmentVariable("GAME_DATA", Data);
 		Debug.Quiet = true;
 		Host.Reset();
+		// The boards the tests read hide no chest where they look: the draws are fixed.
+		UnityEngine.Random.seed = 12345;
 	}
 
 	/// <summary>

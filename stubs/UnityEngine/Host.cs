@@ -19,7 +19,6 @@ namespace UnityEngine
             Input.Reset();
             GUI.Reset();
             Resources.Reset();
-            Random.Reset();
             PlayerPrefs.Reload();
             Application.loadedLevelName = "";
             QuitRequested = false;

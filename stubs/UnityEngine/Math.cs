@@ -129,12 +129,11 @@ namespace UnityEngine
 
     public static class Random
     {
-        const int DefaultSeed = 12345;
-        static int seedValue = DefaultSeed;
-        static System.Random rng = new System.Random(DefaultSeed);
+        // Seeded differently each run, as the engine is.
+        static int seedValue = System.Environment.TickCount;
+        static System.Random rng = new System.Random(seedValue);
 
         public static int seed { get => seedValue; set { seedValue = value; rng = new System.Random(value); } }
-        internal static void Reset() { seed = DefaultSeed; }
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + value * (max - min);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
