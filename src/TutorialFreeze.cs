@@ -162,8 +162,8 @@ public sealed class TutorialFreeze : TutorialOverlay
             if (step == 2 || step == 5)
             {
                 InputCtrl.Consume("PowerupBlue");
-                GameController.GetInstance().GetPlayer().TriggerPowerup(TileId.StopTime);
                 step++;
+                GameController.GetInstance().GetPlayer().TriggerPowerup(TileId.StopTime);
                 InputCtrl.TutorialIsInactive();
                 
             }

@@ -57,6 +57,24 @@ public class TutorialTests
 		Assert.Equal(GameController.State.CompletedCooldown, Game.currentState);
 	}
 
+	[Theory]
+	[InlineData("key PowerupBlue")]
+	[InlineData("tap game/Controls/Powerups/Blue")]
+	public void Job8_TheFreezeLessonWalkedStraightOnReachesItsOutroAndItsSecondForcedUse(string use)
+	{
+		Lesson(4);
+		Step("Horizontal+");
+		// Held on, the miner waits at the boulder the freeze holds over the pit; after the thaw it
+		// drops and he walks on to the second trigger.
+		Harness.Run("tap Tutorial Freeze Intro/OK", "frames 2", use, "key Horizontal+ 150");
+		Assert.Equal("#     @O.?..be#", Row(2));
+		Harness.Run("frames 70", "key Horizontal+", "frames 3", "key Horizontal+", "frames 3");
+		Assert.Contains("Tutorial Freeze Outro/Text: More boulders ahead.", Step("Horizontal+"));
+		Harness.Run("tap Tutorial Freeze Outro/OK", "frames 2");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("HandDown/Instructions: Tap the freeze button", Harness.Run("show"));
+	}
+
 	[Fact]
 	public void TheTriggerFiresWithTheMinerOnItSoTheChestGoesBesideHim()
 	{
