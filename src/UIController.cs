@@ -48,8 +48,6 @@ public class UIController : MonoBehaviour
 
 	public GameObject CurrentScreen { get { return _screen; } }
 
-	public string CurrentScreenName { get { return _screenName; } }
-
 	protected void Awake()
 	{
 		_instance = this;

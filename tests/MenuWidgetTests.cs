@@ -59,7 +59,7 @@ public class MenuWidgetTests
 		Assert.Equal("Chinese", PlayerPrefs.GetString("Language"));
 		Assert.Equal("语言", Get<UILabel>("language/Title").text);
 		Harness.Run("key Back");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 	}
 
 	[Fact]
@@ -81,7 +81,7 @@ public class MenuWidgetTests
 		Assert.Null(GameObject.Find("/UI Root/controls/PadRight"));
 		Assert.Equal(new[] { 0, 1, 0 }, new[] { PlayerPrefs.GetInt("controls"), PlayerPrefs.GetInt("dpadOnLeft"), PlayerPrefs.GetInt("virtCtrlVis") });
 		Harness.Run("tap controls/Back");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 
 		ScreenResults.isTeachStep = true;
 		Harness.Run("screen controls", "tap controls/Slide", "tap controls/Flip", "key Back");
@@ -99,7 +99,7 @@ public class MenuWidgetTests
 		Assert.Null(GameObject.Find("/UI Root/controls/Flip"));
 		Harness.Run("tap controls/Hide", "key Back");
 		Assert.True(pad.gameObject.activeSelf && pad.transform.localPosition.x < 0);
-		Assert.Equal("game", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("game", UIController.GetInstance().CurrentScreen.name);
 	}
 
 	[Fact]
@@ -122,7 +122,7 @@ public class MenuWidgetTests
 		Harness.Run("frames 10");
 		Assert.True(text.transform.localPosition.y > y + 101f);
 		Harness.Run("frames 900");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 	}
 
 	[Fact]
@@ -170,7 +170,7 @@ public class MenuWidgetTests
 		Debug.Logged -= logs.Add;
 		Assert.False(pop.activeSelf);
 		Assert.Contains(logs, l => l.Contains("No screen named stamina"));
-		Assert.Equal("worlds", ui.CurrentScreenName);
+		Assert.Equal("worlds", ui.CurrentScreen.name);
 	}
 
 	[Fact]

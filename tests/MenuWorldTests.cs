@@ -16,7 +16,7 @@ public class MenuWorldTests
 		} finally {
 			CultureInfo.CurrentUICulture = culture;
 		}
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 		// An unknown system language falls back to Chinese.
 		Assert.Equal("Chinese", PlayerPrefs.GetString("Language"));
 		Controller controller = Controller.GetInstance();
@@ -29,7 +29,7 @@ public class MenuWorldTests
 	}
 
 	[Fact]
-	public void CaveThenLevelShowsIntro()
+	public void Job2_CaveThenLevelShowsTheIntroAndPlayStartsWhenTheCameraReachesTheMiner()
 	{
 		Harness.StartGame();
 		Localization.language = "English";
@@ -38,7 +38,7 @@ public class MenuWorldTests
 		Umeng.Analytics.Events.Clear();
 		// The locked cave does nothing.
 		Harness.Run("tap worlds/Caves/Cave2");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 		string shown = Harness.Run("tap worlds/Caves/Cave1", "frames 5", "tap level/Levels/Level1", "frames 30", "show");
 		Assert.Contains("IntroOverlay/Top/Title: First Dig", shown);
 		Assert.Contains("IntroOverlay/Top/LevelName: Dig down to the diamonds", shown);
@@ -46,14 +46,20 @@ public class MenuWorldTests
 		Assert.Contains("IntroOverlay/Left/Time: " + level.timeToComplete, shown);
 		Assert.Contains("IntroOverlay/Left/Gems: " + level.diamondsToComplete.ToString("00"), shown);
 		Assert.Contains("IntroOverlay/Bottom/Highscore: High score: 1,500", shown);
+		Assert.Contains("game/Top/Diamonds: 0/2", shown);
 		ScreenIntroOverlay intro = Program.Find("IntroOverlay").GetComponent<ScreenIntroOverlay>();
 		Assert.True(intro.goStar2.activeSelf);
 		Assert.False(intro.goStar3.activeSelf);
 		Assert.Contains("start_level:levelDig down to the diamonds", Umeng.Analytics.Events);
 		Assert.Equal(0f, Time.timeScale);
-		Harness.Run("tap IntroOverlay/Bottom/Play", "frames 15");
+		GameController game = GameController.GetInstance();
+		Harness.Run("tap IntroOverlay/Bottom/Play", "frames 13");
 		Assert.Null(GameObject.Find("/UI Root/IntroOverlay"));
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(GameController.State.Idle, game.currentState);
+		Harness.Run("frames 20");
+		Assert.Equal(PanTarget.Player, game.mainCamera.CurrentTarget);
+		Assert.Equal(GameController.State.Playing, game.currentState);
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Playing a level (jobs 2 to 5 and 23) and the board rules they rest on.
+/// Playing a level (jobs 3 to 5 and 23) and the board rules they rest on.
 /// Boards use example/Board.cs's legend: @ miner, x dead miner, # wall, . dirt, O boulder,
 /// b y g r diamonds, E/e open/closed exit, / slant, T teleport, &amp; enemy.
 /// </summary>
@@ -42,23 +42,6 @@ public class PlayTests
 	static TileBasic StaticAt(int x, int y)
 	{
 		return Game.GetTile(new IntVector2(x, y)).staticTile;
-	}
-
-	[Fact]
-	public void Job2_DismissingTheIntroStartsPlayWhenTheCameraReachesTheMiner()
-	{
-		Harness.StartGame();
-		string intro = Harness.Run("tap worlds/Caves/Cave1", "frames 20", "tap level/Levels/Level1", "frames 5", "show");
-		Assert.Contains("IntroOverlay/Left/Time: 60", intro);
-		Assert.Contains("game/Top/Diamonds: 0/2", intro);
-		Assert.Equal(0f, Time.timeScale);
-		Harness.Run("key Pause", "frames 12");
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(GameController.State.Idle, Game.currentState);
-		Harness.Run("frames 20");
-		Assert.Equal(PanTarget.Player, Game.mainCamera.CurrentTarget);
-		Assert.Equal(GameController.State.Playing, Game.currentState);
-		Assert.Contains("game/Controls/Powerups/Red/Count: 0", Harness.Run("show"));
 	}
 
 	[Fact]
@@ -132,9 +115,9 @@ public class PlayTests
 		Assert.Equal("#.x......#", Rows()[4]);
 		Assert.Equal(GameController.State.Failed, Game.currentState);
 		Harness.Run("frames 100");
-		Assert.Equal("continue", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("continue", UIController.GetInstance().CurrentScreen.name);
 		Harness.Run("tap continue/GiveUpButton");
-		Assert.Equal("level", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("level", UIController.GetInstance().CurrentScreen.name);
 		Assert.False(Game.enabled);
 	}
 

@@ -32,7 +32,7 @@ public class PowerupTests
 		Assert.Equal("# @b.y..e#", Row(1));
 		Assert.False(Game.StopTime);
 		Assert.Equal(1f, Game.ScoreMultiplier);
-		Assert.Equal("game", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("game", UIController.GetInstance().CurrentScreen.name);
 
 		Stock.AddItem(TileId.Dynamite, 1);
 		Stock.AddItem(TileId.StopTime, 1);
@@ -51,7 +51,7 @@ public class PowerupTests
 		float view = Game.mainCamera.viewsizeY;
 
 		Harness.Run("tap game/Controls/Powerups/Green", "frames 1");
-		Assert.Equal("freefloat", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("freefloat", UIController.GetInstance().CurrentScreen.name);
 		Assert.InRange(Game.GetTimeLeft(), clock + 14, clock + 15);
 		Game.mainCamera.SetLevelBounds(new Vector2(-50f, -50f), new Vector2(50f, 50f));
 		float x = Game.mainCamera.transform.position.x;
@@ -61,7 +61,7 @@ public class PowerupTests
 		Assert.True(Game.mainCamera.transform.position.x < x - 1.4f);
 		Assert.Equal("# @  y..e#", Row(1));
 		Harness.Run("key OK", "frames 2");
-		Assert.Equal("game", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("game", UIController.GetInstance().CurrentScreen.name);
 		Assert.Equal(PanTarget.Player, Game.mainCamera.CurrentTarget);
 		Assert.Equal(view, Game.mainCamera.viewsizeY);
 		string hud = Harness.Run("show");

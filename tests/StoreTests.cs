@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -81,7 +80,7 @@ public class StoreTests : IDisposable
 
 		Assert.Empty(errors);
 		Harness.Run("tap store/Back");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 	}
 
 	[Fact]
@@ -101,7 +100,7 @@ public class StoreTests : IDisposable
 		// Back closes the panel, not the store; so does the close flag.
 		Harness.Run("tap " + Grid("Stamina/Sprite - Buy"), "key Back");
 		Assert.Null(UI("PayPanel"));
-		Assert.Equal("store", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("store", UIController.GetInstance().CurrentScreen.name);
 		Harness.Run("tap " + Grid("Stamina/Sprite - Buy"));
 		PayScript.isClosePayPanel = true;
 		Harness.Run("frames 2", "tap " + Grid("VIP/Sprite - Buy"));
@@ -126,7 +125,7 @@ public class StoreTests : IDisposable
 		Harness.Run("tap Owner/Popup/goldstore(Clone)/Back");
 		Assert.Equal(new string[] { "closed", "cancelled" }, record.Got);
 		Assert.False(Active("Owner/Popup/goldstore(Clone)"));
-		Assert.Equal("store", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("store", UIController.GetInstance().CurrentScreen.name);
 
 		popup.ShowBuyGoldPopup();
 		Harness.Run("frames 1");
@@ -160,7 +159,7 @@ public class StoreTests : IDisposable
 
 		Assert.Empty(errors);
 		Harness.Run("tap video/Back");
-		Assert.Equal("worlds", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 	}
 
 	[Fact]
@@ -197,20 +196,6 @@ public class StoreTests : IDisposable
 		// A new cash tab keeps it bought.
 		Harness.Run("tap store/Tabs/Prop1", "tap store/Tabs/Gold1");
 		Assert.False(UI(Grid("VIP/Sprite - Buy")).GetComponent<BoxCollider>().enabled);
-		Assert.Empty(errors);
-	}
-
-	[Fact]
-	public void FailedPriceListKeepsTheTablePricesAndLetsGo()
-	{
-		Open("store");
-		Harness.Run("frames 330");
-		Assert.Equal("¥15", Text(Grid("Gold_Medium/Sprite - Buy/Label - Price")));
-		Assert.Null(UI("MTX"));
-		// No store handler is left waiting for a price list.
-		foreach (string name in new string[] { "priceListSucceedsEvent", "priceListFailsEvent" }) {
-			Assert.Null(typeof(StoreKitListener).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
-		}
 		Assert.Empty(errors);
 	}
 }

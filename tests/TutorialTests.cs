@@ -126,7 +126,7 @@ public class TutorialTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("Powerups/Green/Count: 1", Harness.Run("show"));
 		Harness.Run("tap game/Controls/Powerups/Green", "frames 5");
-		Assert.Equal("freefloat", UIController.GetInstance().CurrentScreenName);
+		Assert.Equal("freefloat", UIController.GetInstance().CurrentScreen.name);
 		Harness.Run("tap freefloat/Back", "frames 5");
 		Step("Horizontal+");
 		Step("Horizontal+");
