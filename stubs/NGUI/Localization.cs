@@ -11,9 +11,6 @@ public static class Localization
 	static string[] mLanguages = new string[0];
 	static Dictionary<string, string[]> mTable = new Dictionary<string, string[]>();
 
-	// The languages of the header, in column order.
-	public static string[] knownLanguages { get { Load(); return mLanguages; } }
-
 	// The saved language, else the first language column.
 	public static string language
 	{
@@ -33,8 +30,6 @@ public static class Localization
 		if (col < 0 || col >= row.Length || row[col].Length == 0) col = 0;
 		return col < row.Length ? row[col] : "";
 	}
-
-	public static bool Exists(string key) { return key != null && Table().ContainsKey(key); }
 
 	// Drops the cached table; the next use reads the asset again.
 	public static void Reload()

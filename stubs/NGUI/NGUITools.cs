@@ -11,14 +11,6 @@ public static class NGUITools
 		return go;
 	}
 
-	// A new empty child.
-	public static GameObject AddChild(GameObject parent)
-	{
-		GameObject go = new GameObject("GameObject");
-		if (parent != null) Attach(parent, go, null);
-		return go;
-	}
-
 	static void Attach(GameObject parent, GameObject go, Transform source)
 	{
 		Transform t = go.transform;
@@ -30,15 +22,5 @@ public static class NGUITools
 		t.localRotation = rot;
 		t.localScale = scale;
 		go.layer = parent.layer;
-	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null) go.SetActive(state);
-	}
-
-	public static void Destroy(Object obj)
-	{
-		if (obj != null) Object.Destroy(obj);
 	}
 }

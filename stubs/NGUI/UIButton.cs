@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public bool isEnabled { get { return enabled; } set { enabled = value; } }
 }

@@ -15,10 +15,4 @@ public class UIRoot : MonoBehaviour
 		foreach (UIRoot root in list.ToArray())
 			if (root != null) root.gameObject.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
 	}
-
-	public static void Broadcast(string funcName, object param)
-	{
-		foreach (UIRoot root in list.ToArray())
-			if (root != null) root.gameObject.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
-	}
 }

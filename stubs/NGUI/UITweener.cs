@@ -24,8 +24,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 
-	public void PlayReverse() { Play(false); }
-
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1 : -1;

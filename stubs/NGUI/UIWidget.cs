@@ -6,11 +6,8 @@ public class UIWidget : UIRect
 	[SerializeField] protected Color mColor = new Color(1f, 1f, 1f, 1f);
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth;
 
-	public Color color { get { return mColor; } set { mColor = value; } }
 	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int width { get { return mWidth; } set { mWidth = value < 2 ? 2 : value; } }
 	public int height { get { return mHeight; } set { mHeight = value < 2 ? 2 : value; } }
-	public int depth { get { return mDepth; } set { mDepth = value; } }
 }

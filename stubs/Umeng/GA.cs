@@ -5,6 +5,5 @@ namespace Umeng
 	{
 		public static void StartLevel(string level) { Record("start_level:" + level); }
 		public static void FinishLevel(string level) { Record("finish_level:" + level); }
-		public static void FailLevel(string level) { Record("fail_level:" + level); }
 	}
 }

@@ -22,19 +22,7 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static bool isPlaying => true;
-        public static bool isLoadingLevel => false;
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string loadedLevelName { get; internal set; } = "";
 
         static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
@@ -71,12 +59,6 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void Quit()
-        {
-            Host.QuitRequested = true;
-            Host.SendQuit();
-        }
-        public static void LoadLevel(string name) { Scene.RequestLoad(name); }
         public static AsyncOperation LoadLevelAsync(string name) => Scene.RequestLoad(name);
     }
 
@@ -84,11 +66,6 @@ namespace UnityEngine
     {
         public static int width => 1280;
         public static int height => 720;
-        public static float dpi => 96f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int width, int height, bool fullscreen) { }
     }
 
     public static class SystemInfo
@@ -102,9 +79,5 @@ namespace UnityEngine
             }
         }
         public static string operatingSystem => RuntimeInformation.OSDescription;
-        public static string deviceModel => "PC";
-        public static string deviceName => Environment.MachineName;
-        public static int systemMemorySize => 4096;
-        public static int processorCount => Environment.ProcessorCount;
     }
 }

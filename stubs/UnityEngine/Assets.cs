@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -16,7 +15,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
             name = source.name;
@@ -28,36 +26,24 @@ namespace UnityEngine
         internal override Object CloneAsset() => new Material(this) { name = name + "(Clone)" };
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out var c) ? c : Color.white;
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
-        public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out var t) ? t : null;
-        public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-        public float GetFloat(string propertyName) => floats.TryGetValue(propertyName, out var f) ? f : 0f;
-        public bool HasProperty(string propertyName) => true;
     }
 
     public class Texture : Object
     {
         protected Texture() { }
-        [field: SerializeField] public virtual int width { get; set; } = 2;
-        [field: SerializeField] public virtual int height { get; set; } = 2;
     }
 
     public class Texture2D : Texture
     {
         Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) => data != null;
-        public void Apply() { }
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() { bytes = new byte[0]; }
         internal TextAsset(string name, byte[] data) { this.name = name; bytes = data; }
         public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
         public byte[] bytes { get; private set; }
@@ -66,16 +52,12 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     public class Renderer : Component
     {
         [SerializeField] Material[] mats = new Material[1];
         bool instanced;
-
-        [field: SerializeField] public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
 
         // sharedMaterial is shared with clones; material makes this renderer's own copy on first use.
         public Material sharedMaterial
@@ -92,20 +74,10 @@ namespace UnityEngine
                 instanced = false;
             }
         }
-        public Material[] sharedMaterials
-        {
-            get => (Material[])mats.Clone();
-            set { mats = value == null ? new Material[0] : (Material[])value.Clone(); instanced = false; }
-        }
         public Material material
         {
             get { Instance(); return mats.Length > 0 ? mats[0] : null; }
             set { sharedMaterial = value; instanced = true; }
-        }
-        public Material[] materials
-        {
-            get { Instance(); return (Material[])mats.Clone(); }
-            set { sharedMaterials = value; instanced = true; }
         }
         void Instance()
         {
@@ -139,8 +111,6 @@ namespace UnityEngine
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { foreach (var p in Systems(withChildren)) p.playing = false; }
         public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren)
         {
             foreach (var p in Systems(withChildren)) if (p.isPlaying) return true;
@@ -153,18 +123,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [field: SerializeField] public float orthographicSize { get; set; } = 5f;
-        [field: SerializeField] public float fieldOfView { get; set; } = 60f;
-        [field: SerializeField] public bool orthographic { get; set; }
-        [field: SerializeField] public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        [field: SerializeField] public float depth { get; set; }
-        [field: SerializeField] public int cullingMask { get; set; } = -1;
         public float aspect => (float)Screen.width / Screen.height;
-
-        // Nothing is projected: screen and world points are the same.
-        public Vector3 WorldToScreenPoint(Vector3 p) => p;
-        public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-        public Vector3 WorldToViewportPoint(Vector3 p) => p;
-        public Vector3 ViewportToWorldPoint(Vector3 p) => p;
 
         public static Camera main
         {
@@ -190,36 +149,19 @@ namespace UnityEngine
         public readonly List<string> calls = new List<string>();
 
         public void SetTrigger(string name) { parameters[name] = true; calls.Add("SetTrigger " + name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; calls.Add("SetBool " + name + " " + value); }
-        public void SetInteger(string name, int value) { parameters[name] = value; calls.Add("SetInteger " + name + " " + value); }
-        public void SetFloat(string name, float value) { parameters[name] = value; calls.Add("SetFloat " + name + " " + value); }
-        public void Play(string stateName) { calls.Add("Play " + stateName); }
-        public void Play(string stateName, int layer, float normalizedTime = 0f) { Play(stateName); }
     }
 
     public class AudioSource : Behaviour
     {
         [field: SerializeField] public float volume { get; set; } = 1f;
-        [field: SerializeField] public AudioClip clip { get; set; }
-        [field: SerializeField] public bool loop { get; set; }
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool isPlaying => false;
-        public void Play() { }
-        public void Stop() { }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class Collider : Component
     {
         [field: SerializeField] public bool enabled { get; set; } = true;
-        [field: SerializeField] public bool isTrigger { get; set; }
     }
 
     public class BoxCollider : Collider
     {
-        [field: SerializeField] public Vector3 center { get; set; }
-        [field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
     }
 }

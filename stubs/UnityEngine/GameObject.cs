@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool keep;      // DontDestroyOnLoad
         internal bool activeFlag = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -61,7 +60,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
-        public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => comps.Where(type.IsInstanceOfType).ToArray();
 
@@ -71,24 +69,12 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive) => InChildren(type, includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).ToArray();
 
         IEnumerable<Component> InChildren(Type type, bool includeInactive)
         {
             var list = new List<GameObject>();
             Collect(list, !includeInactive);
             return list.SelectMany(g => g.comps.Where(type.IsInstanceOfType));
-        }
-
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component GetComponentInParent(Type type)
-        {
-            for (var t = tr; t != null; t = t.parentTr)
-            {
-                var c = t.go.activeInHierarchy ? t.go.GetComponent(type) : null;
-                if (c != null) return c;
-            }
-            return null;
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -98,8 +84,6 @@ namespace UnityEngine
         {
             Scene.Send(new[] { this }, methodName, value, options);
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
@@ -107,8 +91,6 @@ namespace UnityEngine
             for (var t = tr; t != null; t = t.parentTr) if (t.go.activeInHierarchy) list.Add(t.go);
             Scene.Send(list, methodName, value, options);
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {

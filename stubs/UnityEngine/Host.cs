@@ -1,7 +1,6 @@
 // Host controls for the engine stand-in: runs frames, presses inputs, loads scenes (not an engine API).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -10,7 +9,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         public static IEnumerable<GameObject> Objects => Scene.objects.ToArray();
-        public static IEnumerable<GameObject> Roots => Scene.objects.Where(g => g.tr.parentTr == null).ToArray();
 
         public static void Reset()
         {
@@ -33,14 +31,12 @@ namespace UnityEngine
         public static void Frames(int n, float dt = 1f / 30f) { for (int i = 0; i < n; i++) Frame(dt); }
 
         public static void Hold(string name, int frames = 1) { Input.Hold(name, frames); }
-        public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
         public static void ClickGUI(string text) { GUI.Click(text); }
 
         public static void RegisterScene(string name, Action build) { Scene.builders[name] = build; }
         public static AsyncOperation LoadScene(string name) => Scene.RequestLoad(name);
 
         public static void SendPause(bool paused) { Scene.SendAll("OnApplicationPause", paused); }
-        public static void SendFocus(bool focused) { Scene.SendAll("OnApplicationFocus", focused); }
         public static void SendQuit()
         {
             Scene.SendAll("OnApplicationQuit", null);

@@ -41,10 +41,6 @@ namespace UnityEngine
             holds.TryGetValue(n, out cur);
             holds[n] = Mathf.Max(cur, frames);
         }
-        internal static void SetAxis(string name, float value)
-        {
-            if (value == 0f) axes.Remove(Norm(name)); else axes[Norm(name)] = value;
-        }
         internal static void Reset()
         {
             holds.Clear();
@@ -69,19 +65,10 @@ namespace UnityEngine
             string[] keys;
             return defaults.TryGetValue(n, out keys) && keys.Any(set.Contains);
         }
-        static bool Held(string name) => In(held, Norm(name));
         static bool Down(string name) { string n = Norm(name); return In(held, n) && !In(prev, n); }
-        static bool Up(string name) { string n = Norm(name); return !In(held, n) && In(prev, n); }
 
-        public static bool GetButton(string buttonName) => Held(buttonName);
         public static bool GetButtonDown(string buttonName) => Down(buttonName);
-        public static bool GetButtonUp(string buttonName) => Up(buttonName);
-        public static bool GetKey(string name) => Held(name);
-        public static bool GetKeyDown(string name) => Down(name);
-        public static bool GetKeyUp(string name) => Up(name);
-        public static bool GetKey(KeyCode key) => Held(key.ToString());
         public static bool GetKeyDown(KeyCode key) => Down(key.ToString());
-        public static bool GetKeyUp(KeyCode key) => Up(key.ToString());
         public static float GetAxis(string axisName)
         {
             string n = Norm(axisName);
@@ -89,16 +76,7 @@ namespace UnityEngine
             if (axes.TryGetValue(n, out v)) return v;
             return (In(held, n + "+") ? 1f : 0f) - (In(held, n + "-") ? 1f : 0f);
         }
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => held.Any(k => !prev.Contains(k));
-        public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static int touchCount => 0;
-        public static bool multiTouchEnabled { get; set; }
         public static string[] GetJoystickNames() => new string[0];
     }
 }

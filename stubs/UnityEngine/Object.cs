@@ -13,7 +13,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set { objName = value ?? ""; } }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -25,7 +24,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other)
         {
             if (other == null) return IsNull(this);
@@ -44,14 +42,12 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Scene.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Scene.DestroyNow(obj); }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, position, rotation, null);
         }
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, null, null, parent);
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static void DontDestroyOnLoad(Object target)

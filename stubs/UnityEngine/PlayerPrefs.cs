@@ -77,15 +77,10 @@ namespace UnityEngine
         {
             Prefs[key] = new KeyValuePair<char, string>('i', value.ToString(CultureInfo.InvariantCulture));
         }
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue)
         {
             string v;
             return TryGet(key, 'f', out v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        }
-        public static void SetFloat(string key, float value)
-        {
-            Prefs[key] = new KeyValuePair<char, string>('f', value.ToString("R", CultureInfo.InvariantCulture));
         }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue)
@@ -98,7 +93,5 @@ namespace UnityEngine
             Prefs[key] = new KeyValuePair<char, string>('s', value ?? "");
         }
         public static bool HasKey(string key) => key != null && Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (key != null) Prefs.Remove(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
     }
 }

@@ -7,14 +7,9 @@ namespace UnityEngine
         static float scale = 1f;
 
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
         public static float realtimeSinceStartup => (float)unscaledD;
-        public static float timeSinceLevelLoad => (float)(timeD - levelLoadTime);
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set { scale = value < 0f ? 0f : value; } }
 

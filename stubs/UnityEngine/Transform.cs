@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     // Position is the parent's position plus the local one; rotation and scale are not applied to children.
     public class Transform : Component, IEnumerable
     {
@@ -27,12 +25,9 @@ namespace UnityEngine
             get => parentTr == null ? localRotation : parentTr.rotation * localRotation;
             set { localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Transform parent { get => parentTr; set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == this || (p != null && p.IsChildOf(this))) return;
@@ -66,24 +61,7 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTr == null) return;
-            var list = parentTr.children;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
-
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }

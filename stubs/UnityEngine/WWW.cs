@@ -22,13 +22,9 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone => done;
         public string error => err;
-        public byte[] bytes => body;
         public string text => Encoding.UTF8.GetString(body);
-        public float progress => done ? 1f : 0f;
-        public Dictionary<string, string> responseHeaders => headersIn;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -66,7 +62,5 @@ namespace UnityEngine
         }
 
         public void Dispose() { cancel.Cancel(); }
-
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
     }
 }
