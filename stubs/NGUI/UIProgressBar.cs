@@ -5,9 +5,6 @@ public class UIProgressBar : MonoBehaviour
 {
 	[SerializeField] protected float mValue;
 
-	// Called after the value changes.
-	[System.NonSerialized] public System.Action onChange;
-
 	public float value
 	{
 		get { return mValue; }
@@ -15,7 +12,6 @@ public class UIProgressBar : MonoBehaviour
 			float v = value < 0f ? 0f : (value > 1f ? 1f : value);
 			if (v == mValue) return;
 			mValue = v;
-			if (onChange != null) onChange();
 		}
 	}
 }

@@ -4,13 +4,11 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
 	public UIProgressBar horizontalScrollBar;
-	public UIProgressBar verticalScrollBar;
 
 	// Scrolls back to the start.
 	public void ResetPosition()
 	{
 		if (horizontalScrollBar != null) horizontalScrollBar.value = 0f;
-		if (verticalScrollBar != null) verticalScrollBar.value = 0f;
 	}
 
 	// Nothing is drawn, so there is no content to move to the bars' values.

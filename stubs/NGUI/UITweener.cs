@@ -7,18 +7,12 @@ public abstract class UITweener : MonoBehaviour
 
 	public Style style = Style.Once;
 	public float duration = 1f;
-	public float delay;
 	[SerializeField] protected float mFactor;
 	[SerializeField] protected int mDirection = 1;
 
-	// Called when a Once tween reaches its end.
-	[System.NonSerialized] public System.Action onFinishedAction;
 	// As NGUI's tweens have it: a message sent to this object when a Once tween reaches its end.
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-
-	bool mStarted;
-	float mDelayLeft;
 
 	public float tweenFactor { get { return mFactor; } set { mFactor = value < 0f ? 0f : (value > 1f ? 1f : value); } }
 
@@ -30,10 +24,9 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	// Back to the start of the current direction; the delay runs again.
+	// Back to the start of the current direction.
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = mDirection < 0 ? 1f : 0f;
 		Sample(mFactor, false);
 	}
@@ -41,16 +34,6 @@ public abstract class UITweener : MonoBehaviour
 	protected virtual void Update()
 	{
 		float dt = Time.unscaledDeltaTime;
-		if (!mStarted) {
-			mStarted = true;
-			mDelayLeft = delay;
-		}
-		if (mDelayLeft > 0f) {
-			mDelayLeft -= dt;
-			if (mDelayLeft > 0f) return;
-			dt = -mDelayLeft;
-			mDelayLeft = 0f;
-		}
 		mFactor += mDirection * (duration > 0f ? dt / duration : 1f);
 		bool finished = false;
 		if (style == Style.Loop) {
@@ -66,7 +49,6 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, finished);
 		if (finished) {
 			enabled = false;
-			if (onFinishedAction != null) onFinishedAction();
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -10,9 +10,6 @@ public class AndroidManager
 	// Every pay item asked for, in order.
 	public static List<int> Requests = new List<int>();
 
-	// How many adverts were asked for.
-	public static int AdsRequested;
-
 	static AndroidManager instance;
 
 	public static AndroidManager GetInstance()
@@ -23,7 +20,6 @@ public class AndroidManager
 
 	public void ShowAD()
 	{
-		AdsRequested++;
 		Debug.Log("AndroidManager: no advert shown");
 	}
 

@@ -23,8 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public static string loadedLevelName { get; internal set; } = "";
-
         static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
         {
             {"af", SystemLanguage.Afrikaans}, {"ar", SystemLanguage.Arabic}, {"eu", SystemLanguage.Basque},

@@ -4,32 +4,22 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material() { }
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             colors = new Dictionary<string, Color>(source.colors);
-            textures = new Dictionary<string, Texture>(source.textures);
-            floats = new Dictionary<string, float>(source.floats);
         }
         internal override Object CloneAsset() => new Material(this) { name = name + "(Clone)" };
 
-        public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out var c) ? c : Color.white;
-        public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
+        public void SetTexture(string propertyName, Texture value) { }
     }
 
     public class Texture : Object
@@ -142,13 +132,10 @@ namespace UnityEngine
         }
     }
 
-    // Records what it is told; plays nothing.
+    // Plays nothing.
     public class Animator : Behaviour
     {
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public readonly List<string> calls = new List<string>();
-
-        public void SetTrigger(string name) { parameters[name] = true; calls.Add("SetTrigger " + name); }
+        public void SetTrigger(string name) { }
     }
 
     public class AudioSource : Behaviour

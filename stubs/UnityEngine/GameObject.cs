@@ -47,7 +47,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { rc.m_Type0, rc.m_Type1 })
+                foreach (var need in new[] { rc.m_Type0 })
                     if (need != null && GetComponent(need) == null) AddComponent(need);
             Scene.Added(c);
             return c;

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public static bool QuitRequested { get; internal set; }
-
         public static IEnumerable<GameObject> Objects => Scene.objects.ToArray();
 
         public static void Reset()
@@ -19,8 +17,6 @@ namespace UnityEngine
             Resources.Reset();
             Random.Reset();
             PlayerPrefs.Reload();
-            Application.loadedLevelName = "";
-            QuitRequested = false;
         }
 
         public static void Frame(float dt = 1f / 30f)

@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Dictionary<string, int> holds = new Dictionary<string, int>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static HashSet<string> held = new HashSet<string>(), prev = new HashSet<string>();
 
         static readonly Dictionary<string, string[]> defaults = new Dictionary<string, string[]>
@@ -44,7 +43,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             holds.Clear();
-            axes.Clear();
             held = new HashSet<string>();
             prev = new HashSet<string>();
         }
@@ -72,8 +70,6 @@ namespace UnityEngine
         public static float GetAxis(string axisName)
         {
             string n = Norm(axisName);
-            float v;
-            if (axes.TryGetValue(n, out v)) return v;
             return (In(held, n + "+") ? 1f : 0f) - (In(held, n + "-") ? 1f : 0f);
         }
 

@@ -267,8 +267,6 @@ namespace UnityEngine
         static void DoLoad(string name, AsyncOperation op)
         {
             foreach (var root in objects.Where(g => g.tr.parentTr == null && !g.keep).ToArray()) DestroyNow(root);
-            Application.loadedLevelName = name;
-            Time.levelLoadTime = Time.timeD;
             builders[name]();
             op.Complete();
         }
@@ -283,7 +281,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, routine = routine, method = method };
+            var co = new Coroutine { owner = mb, method = method };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD, levelLoadTime;
+        internal static double timeD, unscaledD;
         static float scale = 1f;
 
         public static float time => (float)timeD;
@@ -24,7 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            timeD = unscaledD = levelLoadTime = 0;
+            timeD = unscaledD = 0;
             scale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's WWW (plain replacement; real HTTP through HttpClient).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -17,9 +16,7 @@ namespace UnityEngine
         volatile bool done;
         volatile string err;
         volatile byte[] body = new byte[0];
-        volatile Dictionary<string, string> headersIn = new Dictionary<string, string>();
 
-        public string url { get; private set; }
         public bool isDone => done;
         public string error => err;
         public string text => Encoding.UTF8.GetString(body);
@@ -27,7 +24,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null) request.Content = new ByteArrayContent(postData);
             if (headers != null)
@@ -51,9 +47,6 @@ namespace UnityEngine
                 using (var response = await client.SendAsync(request, cancel.Token))
                 {
                     body = await response.Content.ReadAsByteArrayAsync(cancel.Token);
-                    headersIn = response.Headers.Concat(response.Content.Headers)
-                        .GroupBy(h => h.Key.ToUpperInvariant())
-                        .ToDictionary(g => g.Key, g => string.Join(", ", g.First().Value));
                     if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
