@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI toolkit's helper functions: adding, showing and removing child objects.
+// Stand-in for the NGUI UI toolkit's helper functions: adding child objects.
 using UnityEngine;
 
 public static class NGUITools

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI toolkit's button: a marker whose isEnabled follows the component's enabled state.
+// Stand-in for the NGUI UI toolkit's button: a marker.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI toolkit's widget base: keeps colour, alpha, size and depth, draws nothing.
+// Stand-in for the NGUI UI toolkit's widget base: keeps colour, alpha and size, draws nothing.
 using UnityEngine;
 
 public class UIWidget : UIRect
