@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI toolkit's helper functions: adding, showing and removing child objects.
+// Stand-in for the NGUI UI toolkit's helper functions: adding child objects.
 using UnityEngine;
 
 public static class NGUITools
@@ -8,14 +8,6 @@ public static class NGUITools
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
 		if (go != null && parent != null) Attach(parent, go, prefab.transform);
-		return go;
-	}
-
-	// A new empty child.
-	public static GameObject AddChild(GameObject parent)
-	{
-		GameObject go = new GameObject("GameObject");
-		if (parent != null) Attach(parent, go, null);
 		return go;
 	}
 
@@ -30,15 +22,5 @@ public static class NGUITools
 		t.localRotation = rot;
 		t.localScale = scale;
 		go.layer = parent.layer;
-	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null) go.SetActive(state);
-	}
-
-	public static void Destroy(Object obj)
-	{
-		if (obj != null) Object.Destroy(obj);
 	}
 }

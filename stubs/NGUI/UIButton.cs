@@ -1,7 +1,6 @@
-// Stand-in for the NGUI UI toolkit's button: a marker whose isEnabled follows the component's enabled state.
+// Stand-in for the NGUI UI toolkit's button: a marker.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public bool isEnabled { get { return enabled; } set { enabled = value; } }
 }

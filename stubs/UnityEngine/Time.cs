@@ -3,18 +3,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD, levelLoadTime;
+        internal static double timeD, unscaledD;
         static float scale = 1f;
 
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
         public static float realtimeSinceStartup => (float)unscaledD;
-        public static float timeSinceLevelLoad => (float)(timeD - levelLoadTime);
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set { scale = value < 0f ? 0f : value; } }
 
@@ -29,7 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            timeD = unscaledD = levelLoadTime = 0;
+            timeD = unscaledD = 0;
             scale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
