@@ -84,10 +84,9 @@ namespace UnityEngine
     public static class Random
     {
         // Seeded differently each run, as the engine is.
-        static int seedValue = System.Environment.TickCount;
-        static System.Random rng = new System.Random(seedValue);
+        static System.Random rng = new System.Random();
 
-        public static int seed { get => seedValue; set { seedValue = value; rng = new System.Random(value); } }
+        public static int seed { set { rng = new System.Random(value); } }
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + value * (max - min);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
