@@ -104,8 +104,9 @@ public static class Program
 	static GameObject Nth(string path, int n)
 	{
 		int slash = path.LastIndexOf('/');
+		int seen = 0;
 		foreach (Transform child in Find(path.Substring(0, slash)).transform) {
-			if (child.name == path.Substring(slash + 1) && --n == 0) {
+			if (child.name == path.Substring(slash + 1) && ++seen == n) {
 				return child.gameObject;
 			}
 		}
