@@ -16,6 +16,7 @@ public class ScreenLevelSelect : ScreenBase, IScreenLevelSelect
 
 	void Start()
 	{
+		InputCtrl.backPressedEvent += ActionBack;
 		LevelFlow flow = GetController().GetLevelFlow();
 		if (flow == null) {
 			return;
@@ -33,6 +34,11 @@ public class ScreenLevelSelect : ScreenBase, IScreenLevelSelect
 	void ActionBack()
 	{
 		MoveBackward();
+	}
+
+	private void OnDestroy()
+	{
+		InputCtrl.backPressedEvent -= ActionBack;
 	}
 
 	public void ActionLevelSelect(int level)

@@ -106,7 +106,16 @@ public class UIController : MonoBehaviour
 		if (Background != null) {
 			Background.WorldName = world;
 		}
-		TileTypes.LoadCommonTileAssets(world, Controller.GetInstance().GetLevelFlow());
+		StartCoroutine(LoadTiles(world, Controller.GetInstance().GetLevelFlow()));
+	}
+
+	// A load left running by a cave chosen before ends first: both would fill the same tile set.
+	IEnumerator LoadTiles(string world, LevelFlow caves)
+	{
+		while (TileTypes.asyncLoadInProgress) {
+			yield return null;
+		}
+		TileTypes.LoadCommonTileAssets(world, caves);
 		StartCoroutine(LoadDecorations());
 	}
 

@@ -23,6 +23,8 @@ public static class Harness
 		Environment.SetEnvironmentVariable("GAME_DATA", Data);
 		Debug.Quiet = true;
 		Host.Reset();
+		// A tile load that the last test left running ended with its scene.
+		TileTypes.asyncLoadInProgress = false;
 		// The boards the tests read hide no chest where they look: the draws are fixed.
 		UnityEngine.Random.seed = 12345;
 	}

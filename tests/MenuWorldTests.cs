@@ -39,6 +39,9 @@ public class MenuWorldTests
 		// The locked cave does nothing.
 		Harness.Run("tap worlds/Caves/Cave2");
 		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
+		// The Back key leaves the level select as its button does.
+		Harness.Run("tap worlds/Caves/Cave1", "frames 5", "key Back", "frames 5");
+		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
 		string shown = Harness.Run("tap worlds/Caves/Cave1", "frames 5", "tap level/Levels/Level1", "frames 30", "show");
 		Assert.Contains("IntroOverlay/Top/Title: First Dig", shown);
 		Assert.Contains("IntroOverlay/Top/LevelName: Dig down to the diamonds", shown);
