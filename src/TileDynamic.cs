@@ -51,11 +51,11 @@ public class TileDynamic : TileBasic
 	}
 
 	/// <summary>
-	/// Runs every frame of play: a live tile whose last step is over may act again.
+	/// Runs every frame of play: a live tile whose last step is over may act again, while time runs.
 	/// </summary>
 	public void ResolveTilePosition()
 	{
-		if (killed || Time.time < _nextStep) {
+		if (killed || Time.timeScale == 0f || Time.time < _nextStep) {
 			return;
 		}
 		if (Step()) {

@@ -41,9 +41,9 @@ public class TilePlayer : TileDynamic
 
 	public void ResolveInput()
 	{
-		// No moves or power-up keys while the spyglass looks around or a tutorial waits for its
-		// power-up (the tutorial reads that key itself).
-		bool locked = _allowedOnly != InputMask.NONE || controller.mainCamera.CurrentTarget == PanTarget.FreeFloat;
+		// No moves or power-up keys while time is stopped, the spyglass looks around or a tutorial
+		// waits for its power-up (the tutorial reads that key itself).
+		bool locked = Time.timeScale == 0f || _allowedOnly != InputMask.NONE || controller.mainCamera.CurrentTarget == PanTarget.FreeFloat;
 		for (int i = 0; i < _powerupKeys.Length && !locked; i++) {
 			if (InputCtrl.GetButtonDown(_powerupKeys[i])) {
 				TriggerPowerup(_powerupKeyIds[i]);

@@ -92,6 +92,12 @@ public class PowerupTests
 		Harness.Run("tap game/Controls/Hint", "tap HintPop/Blue", "tap HintPop/Buy/Yes", "frames 1");
 		Assert.Contains("HintPop/BuyGold/goldstore(Clone)/Title", Harness.Run("show"));
 		Assert.Equal(0f, Time.timeScale);
+		// While time is stopped the board does not act.
+		string board = Board.Draw(Game);
+		int clock = Game.GetTimeLeft();
+		Harness.Run("key Horizontal+ 3");
+		Assert.Equal(board, Board.Draw(Game));
+		Assert.Equal(clock, Game.GetTimeLeft());
 		// Back in the gold store leaves it as its close button does, and the level goes on.
 		Harness.Run("key Back", "frames 1");
 		Assert.Null(GameObject.Find("/UI Root/HintPop"));
