@@ -116,6 +116,8 @@ public class UIController : MonoBehaviour
 			yield return null;
 		}
 		TileTypes.LoadCommonTileAssets(world, caves);
+		// Started after the common load, it resumes after it in a frame and raises the flag again
+		// before a level waiting for the load can go on without decorations.
 		StartCoroutine(LoadDecorations());
 	}
 
