@@ -43,8 +43,9 @@ public class BubbleManager : MonoBehaviour
 	{
 		if( _instance != null && _instance != this)
 		{
-			// A duplicate is destroyed, but _instance is still set to it below.
+			// A duplicate is destroyed and leaves _instance to the first.
 			Destroy( gameObject );
+			return;
 		}
 
 		_instance = this;	

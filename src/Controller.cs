@@ -20,9 +20,10 @@ public class Controller : MonoBehaviour {
 	protected void Awake() {
 		// There can be only one
 		if ((_instance != null) && (_instance != this)) {
-			// Destroy only takes effect at frame end, and execution continues, so _instance is
-			// still reassigned to this duplicate below.
+			// Destroy only takes effect at frame end, so the duplicate returns at once and the
+			// first instance keeps the reference.
 			Destroy(gameObject);
+			return;
 		}
 
 		// Store a reference to us

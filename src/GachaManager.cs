@@ -80,6 +80,7 @@ public class GachaManager : MonoBehaviour {
 		if (_instance != null && _instance != this)
 		{
 			Destroy(this.gameObject);
+			return;
 		}
 		_instance = this;
 	}

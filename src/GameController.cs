@@ -152,10 +152,11 @@ public partial class GameController : FiniteStateMachine<GameController.State>
     }
 
     protected void Awake() {
-        // Only one controller exists at a time. A duplicate destroys its own object, but it still
-        // takes the static reference because this line runs anyway.
+        // Only one controller exists at a time. A duplicate destroys its own object and leaves the
+        // static reference to the first.
         if (_instance != null && _instance != this) {
             Destroy(gameObject);
+            return;
         }
         _instance = this;
     }

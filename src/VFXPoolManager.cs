@@ -22,6 +22,7 @@ public class VFXPoolManager : MonoBehaviour
 		if (_instance != null && _instance != this)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
+			return;
 		}
 		_instance = this;
 	}

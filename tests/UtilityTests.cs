@@ -65,6 +65,28 @@ public class UtilityTests
 	}
 
 	[Fact]
+	public void ASecondManagerLeavesTheFirstInCharge()
+	{
+		Harness.StartGame();
+		Controller controller = Controller.GetInstance();
+		GameController game = GameController.GetInstance();
+		GachaManager gacha = GachaManager.GetInstance();
+		VFXPoolManager vfx = VFXPoolManager.GetInstance();
+		BubbleManager bubbles = BubbleManager.GetInstance();
+		GameObject second = new GameObject("Second");
+		second.AddComponent<Controller>();
+		second.AddComponent<GameController>();
+		second.AddComponent<GachaManager>();
+		second.AddComponent<VFXPoolManager>();
+		second.AddComponent<BubbleManager>();
+		Assert.Same(controller, Controller.GetInstance());
+		Assert.Same(game, GameController.GetInstance());
+		Assert.Same(gacha, GachaManager.GetInstance());
+		Assert.Same(vfx, VFXPoolManager.GetInstance());
+		Assert.Same(bubbles, BubbleManager.GetInstance());
+	}
+
+	[Fact]
 	public void PoolsReuseTheirObjects()
 	{
 		Harness.Fresh();
