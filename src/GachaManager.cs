@@ -337,7 +337,7 @@ public class GachaManager : MonoBehaviour {
 			{
 				continue;
 			}
-			if (forcePowerup || forceCurrency || this.GetCharmsCollected(charm.ID) < charm.totalAvailable)
+			if (this.GetCharmsCollected(charm.ID) < charm.totalAvailable || (charm.type & MysteryBox.BoxAttribute.NOLIMIT) != 0)
 			{
 				totalWeight += charm.weight;
 			}

@@ -124,6 +124,10 @@ public class HeroTaskTests
 			}
 		}
 		Assert.Equal(0, gacha.CharmInventoryAvailable());
+		// A limited power-up at its limit is left out.
+		MysteryBox.CharmInfo dynamite = gacha.GetCharms().Single(c => c.ID == "pu_dynamite");
+		dynamite.type = MysteryBox.BoxAttribute.POWERUP;
+		dynamite.totalAvailable = 0;
 		// Reward boxes have no power-up or currency odds of their own.
 		int drawn = 0;
 		for (int i = 0; i < 5; i++) {
@@ -131,8 +135,24 @@ public class HeroTaskTests
 			Assert.All(prizes, p => Assert.True((p.type & MysteryBox.BoxAttribute.POWERUP) != 0));
 			drawn += prizes.Length;
 		}
-		Assert.Equal(drawn, new[] { TileId.Dynamite, TileId.StopTime, TileId.Score2x, TileId.FreeFloat }.Sum(t => Inv().GetItemCount(t)));
+		Assert.Equal(drawn, new[] { TileId.StopTime, TileId.Score2x, TileId.FreeFloat }.Sum(t => Inv().GetItemCount(t)));
 		Assert.Equal(0, Inv().GetItemCount(TileId.Premium));
+	}
+
+	[Fact]
+	public void ANoLimitCharmAtItsLimitIsStillDrawn()
+	{
+		Harness.StartGame();
+		GachaManager gacha = GachaManager.GetInstance();
+		foreach (MysteryBox.CharmInfo charm in gacha.GetCharms()) {
+			if (charm.ID == "charm_explorer") {
+				charm.type |= MysteryBox.BoxAttribute.NOLIMIT;
+			} else {
+				charm.weight = 0;
+			}
+		}
+		gacha.SetCharmsCollected("charm_explorer", 3);
+		Assert.All(Open(TileId.Token_Reward), p => Assert.Equal("charm_explorer", p.ID));
 	}
 
 	[Fact]
