@@ -115,6 +115,8 @@ public class TileTypes : MonoBehaviour  {
         // Several ids share the token prefab; CreateTile tells them apart by tileType.
         tilePrefabsDefault[TileId.Energy] = "DE_Default/Prefabs/tokenTile";
         tilePrefabsDefault[TileId.Life] = "DE_Default/Prefabs/tokenTile";
+        tilePrefabsDefault[TileId.Stamina] = "DE_Default/Prefabs/tokenTile";
+        tilePrefabsDefault[TileId.PhysicalCoupon] = "DE_Default/Prefabs/tokenTile";
     }
 
 

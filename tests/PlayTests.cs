@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -232,6 +233,20 @@ public class PlayTests
 		Assert.True(Game.CanEndLevel());
 		Keys("Vertical+", 4);
 		Assert.Equal(GameController.State.CompletedCooldown, Game.currentState);
+	}
+
+	[Fact]
+	public void StaminaAndCouponTilesLoadWithTheLevel()
+	{
+		Harness.StartGame();
+		string levels = Path.Combine(Application.persistentDataPath, "Resources/Game/Levels");
+		Directory.CreateDirectory(levels);
+		string level = ((TextAsset)Resources.Load("Game/Levels/Cave1_1")).text;
+		File.WriteAllText(Path.Combine(levels, "Cave1_1.txt"), level.Replace("[3,0,2,15,2,16", "[3,0,79,15,80,16"));
+		Harness.Run("tap worlds/Caves/Cave1", "frames 20", "tap level/Levels/Level1", "frames 5", "key Pause", "frames 40");
+		Assert.Equal(GameController.State.Playing, Game.currentState);
+		Assert.Equal(TileId.Stamina, Game.GetTile(new IntVector2(2, 4)).dynamicTiles.Single().tileType);
+		Assert.Equal(TileId.PhysicalCoupon, Game.GetTile(new IntVector2(4, 4)).dynamicTiles.Single().tileType);
 	}
 
 	[Fact]
