@@ -11,7 +11,7 @@ using UnityEngine;
 
 		private static readonly int TIMEOUT = 5000;
 
-		private static readonly int MAX_ATTEMPTS;
+		private static readonly int MAX_ATTEMPTS = 3;
 
 		private int mAttempts;
 
@@ -83,6 +83,7 @@ using UnityEngine;
 				this.mAttempts = 0;
 
 				if (this.Callback != null) this.Callback(www.text);
+				www.Dispose();
 			}
 			else
 			{
@@ -95,6 +96,7 @@ using UnityEngine;
 				}
 				else
 				{
+					www.Dispose();
 					this.mAttempts = 0;
 
 					// After the last attempt the caller gets the fixed ERROR JSON in place of a

@@ -28,8 +28,8 @@ public static class Rest
     }
 
     /// <summary>
-    /// One shared request object: a new request replaces the one in flight, and only its callback
-    /// fires.
+    /// The request whose answer was handed on last. Each request has an object of its own, so one
+    /// still in flight keeps its answer and its callback.
     /// </summary>
     private static CoroutineRequest mCoroutineRequest = null;
 
@@ -53,19 +53,15 @@ public static class Rest
 
     public static void Request( Uri relativeUri, IDictionary<string, object> data = null,  Action<string> callback = null ) 
     {
-        if( mCoroutineRequest == null )
-        {
-            var go = new GameObject( "CoroutineRequest" );
-            mCoroutineRequest = go.AddComponent<CoroutineRequest>();
-        }
+        var go = new GameObject( "CoroutineRequest" );
+        CoroutineRequest request = go.AddComponent<CoroutineRequest>();
+        mCoroutineRequest = request;
 
-        // Callback is static, so a later request overwrites an earlier pending callback.
         Callback = callback;
         var uri = new Uri( AbsoluteUri , relativeUri );
 
-        data = data ?? new Dictionary<string, object>();
-        // Dictionary.Add throws if the caller's data already holds these keys; a caller's
-        // dictionary is also changed in place.
+        // A copy, so the caller's dictionary is left as it was and can be passed again.
+        data = new Dictionary<string, object>( data ?? new Dictionary<string, object>() );
         data.Add( "guid" , Guid );
         data.Add( "suid" , Suid );
 		data.Add( "user" , User );
@@ -76,7 +72,7 @@ public static class Rest
         var responseBytes = Encoding.ASCII.GetBytes( responseString.ToCharArray() );
         
         mCoroutineRequest.Uri = uri;
-        mCoroutineRequest.Callback = NetworkHandler;
+        mCoroutineRequest.Callback = answer => { mCoroutineRequest = request; Callback = callback; NetworkHandler( answer ); };
         mCoroutineRequest.Data = responseBytes;
         mCoroutineRequest.Send();
     }
@@ -85,18 +81,16 @@ public static class Rest
     {
         var uri = new Uri( "events/time" , UriKind.Relative );
 
-        if( mCoroutineRequest == null )
-        {
-            var go = new GameObject( "CoroutineRequest" );
-            mCoroutineRequest = go.AddComponent<CoroutineRequest>();
-        }
+        var go = new GameObject( "CoroutineRequest" );
+        CoroutineRequest request = go.AddComponent<CoroutineRequest>();
+        mCoroutineRequest = request;
 
         Callback = callback;
         var combinedUri = new Uri( AbsoluteUri, uri );
         
+        // A new request has no Data, so this is a GET with no body.
         mCoroutineRequest.Uri = combinedUri;
-        mCoroutineRequest.Callback = NetworkHandler;
-        // Data is not reset, so the previous request's body may be sent with this one.
+        mCoroutineRequest.Callback = answer => { mCoroutineRequest = request; Callback = callback; NetworkHandler( answer ); };
         mCoroutineRequest.Send();
     }
 
@@ -107,9 +101,10 @@ public static class Rest
         // the same request; ErrorCallback must be set first.
         if( response.Keys.Contains( "reason" ) &&  (string)response[ "reason" ] != "success" )
         {
+            CoroutineRequest request = mCoroutineRequest;
             ErrorCallback.Invoke( (string)response[ "reason" ], () => 
             {
-                mCoroutineRequest.Send();
+                request.Send();
             } );
         }
         else if( Callback != null )

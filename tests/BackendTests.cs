@@ -18,8 +18,8 @@ public class BackendTests
 	const string Success = "{\"results\":\"ok\",\"reason\":\"success\"}";
 
 	/// <summary>
-	/// Records each request as "METHOD /path body" and answers with the next queued answer;
-	/// with none left it never answers.
+	/// Records each request as "METHOD /path body" and answers with the next queued answer
+	/// ("500": that status); with none left it never answers.
 	/// </summary>
 	sealed class Server : IDisposable
 	{
@@ -50,7 +50,11 @@ public class BackendTests
 					string answer;
 					if (answers.TryDequeue(out answer)) {
 						byte[] bytes = Encoding.UTF8.GetBytes(answer);
-						context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+						if (answer == "500") {
+							context.Response.StatusCode = 500;
+						} else {
+							context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+						}
 						context.Response.Close();
 					}
 				}
@@ -84,19 +88,29 @@ public class BackendTests
 	public void RequestsReachTheServerAndTheAnswerReachesTheCallback()
 	{
 		Harness.StartGame();
-		using (Server server = new Server("{\"time\":1500}", Success)) {
+		using (Server server = new Server("{\"time\":1500}", Success, Success, "500", Success)) {
 			string got = null;
 			Rest.ServerTime(answer => got = answer);
 			Assert.True(Until(() => got != null));
 			Assert.Equal("{\"time\":1500}", got);
 			got = null;
-			Rest.Request("events/level", new Dictionary<string, object> { { "level", "Cave1_1" } }, answer => got = answer);
+			// Two at once, with the same data: each hears its own answer.
+			Dictionary<string, object> data = new Dictionary<string, object> { { "level", "Cave1_1" } };
+			string again = null;
+			Rest.Request("events/level", data, answer => got = answer);
+			Rest.Request("events/level", data, answer => again = answer);
+			Assert.True(Until(() => got != null && again != null));
+			Assert.Equal(Success, got);
+			Assert.Equal(Success, again);
+			string level = "POST /events/level {\"level\":\"Cave1_1\",\"guid\":\"YOUR_GUID\",\"suid\":\"YOUR_SUID\",\"user\":\"" + Rest.User + "\",\"proto\":\"0.0.1\"}";
+			Assert.Equal(new string[] { "GET /events/time ", level, level }, server.Got);
+			// A failed attempt is tried again before any error is shown.
+			got = null;
+			Rest.Request("events/session", null, answer => got = answer);
 			Assert.True(Until(() => got != null));
 			Assert.Equal(Success, got);
-			Assert.Equal(new string[] {
-				"GET /events/time ",
-				"POST /events/level {\"level\":\"Cave1_1\",\"guid\":\"YOUR_GUID\",\"suid\":\"YOUR_SUID\",\"user\":\"" + Rest.User + "\",\"proto\":\"0.0.1\"}"
-			}, server.Got);
+			Assert.Equal(5, server.Got.Count);
+			Assert.Null(Popup());
 		}
 	}
 
@@ -140,13 +154,14 @@ public class BackendTests
 			string got = null;
 			Stopwatch watch = Stopwatch.StartNew();
 			Rest.Request("events/session", null, answer => got = answer);
-			Assert.True(Until(() => Popup() != null, 8));
-			Assert.True(watch.Elapsed.TotalSeconds > 4.9);
+			// Three attempts of 5 s each.
+			Assert.True(Until(() => Popup() != null, 20));
+			Assert.True(watch.Elapsed.TotalSeconds > 14.9);
 			// Cancel: nothing is resent and the callback hears nothing.
 			Harness.Run("key Back", "frames 5");
 			Assert.Null(Popup());
 			Assert.Null(got);
-			Assert.Single(server.Got);
+			Assert.Equal(3, server.Got.Count);
 			Assert.False(scVars.bNetworkErrorPopupVisible);
 		}
 	}
