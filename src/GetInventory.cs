@@ -31,6 +31,7 @@ public sealed class GetInventory : MonoBehaviour
 			count += inventory.GetItemCount(TileId.Token_Reward);
 			count += inventory.GetItemCount(TileId.Token_Purchase);
 			count += inventory.GetItemCount(TileId.Token_Event);
+			label.text = count.ToString();
 		}
 
 		if (Item == TileId.Stamina) {

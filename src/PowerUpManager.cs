@@ -11,7 +11,7 @@ public sealed class PowerUpManager : MonoBehaviour
 	public static event PowerupTriggerListener PowerupTriggerEvent;
 
 	private PowerupDef[] _definitions;
-    private Dictionary<TileId, bool> _available;
+    private Dictionary<TileId, bool> _available = new Dictionary<TileId, bool>();
 
 	//
 	// Unity class method override: Initialization

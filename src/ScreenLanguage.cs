@@ -27,7 +27,7 @@ public sealed class ScreenLanguage : ScreenBase
     private string[] _labels = new string[]
     {
         "ENGLISH", "PORTUGUÊS", "FRANÇAIS", "日本語", "ITALIANO",
-        "简体中文", "DEUTSCH", "한국의", "Polski", "ESPAÑOL", "Английский"
+        "简体中文", "DEUTSCH", "한국의", "Polski", "ESPAÑOL", "РУССКИЙ"
     };
 
     private GameObject _prefab;

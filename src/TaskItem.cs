@@ -150,8 +150,8 @@ public class TaskItem : MonoBehaviour
 	public void GetTask()
 	{
 		Debug.Log(task.taskID);
-		// Accepts the task and shows the claim button.
+		// Accepts the task; the claim button shows only once its target is reached.
 		MonoSingletion<TaskManager>.Instance.GetTask(task.taskID.ToString());
-		button2.SetActive(true);
+		button2.SetActive(task.taskConditions[0].isFinish);
 	}
 }

@@ -6,6 +6,6 @@ public sealed class VFX_TokenCollect : MonoBehaviour
 	private void Start()
 	{
 		// Lifetime is duration plus startLifetime, so particles emitted last can still finish.
-		UnityEngine.Object.Destroy(this, base.GetComponent<ParticleSystem>().duration + base.GetComponent<ParticleSystem>().startLifetime);
+		UnityEngine.Object.Destroy(base.gameObject, base.GetComponent<ParticleSystem>().duration + base.GetComponent<ParticleSystem>().startLifetime);
 	}
 }

@@ -88,6 +88,9 @@ public class HeroTaskTests
 		Assert.Contains("tasks/Content/Task2/Name: Collect 20 diamonds(12/20)", shown);
 		Assert.Contains("tasks/Content/Task1/Claim/Label: " + Localization.Get("STR_TASK_CLAIM"), shown);
 		Assert.False(Active("tasks/Content/Task2/Claim"));
+		// Accepting a task short of its target offers no claim.
+		Program.Find("tasks/Content/Task2").GetComponent<TaskItem>().GetTask();
+		Assert.False(Active("tasks/Content/Task2/Claim"));
 		Harness.Run("tap tasks/Content/Task1/Claim");
 		Assert.Equal(1, Inv().GetItemCount(TileId.Score2x));
 	}

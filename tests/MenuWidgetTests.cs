@@ -50,6 +50,7 @@ public class MenuWidgetTests
 		Assert.Null(Language("Japanese"));
 		Assert.True(Language("English").Checkmark.enabled);
 		Assert.False(Language("Chinese").Checkmark.enabled);
+		Assert.Equal("РУССКИЙ", Language("Russian").Label.text);
 		Assert.Equal("Language", Get<UILabel>("language/Title").text);
 
 		Harness.Run("tap language/Grid/Language Button(Clone)#5");
@@ -270,6 +271,11 @@ public class MenuWidgetTests
 		Assert.True(fail == null);
 		Assert.Equal("5", count.text);
 		Assert.Equal(5, PlayerPrefs.GetInt("_Chests"));
+		// Any token kind counts them all.
+		items.AddItem(TileId.Token_Event, 1);
+		inventory.Item = TileId.Token_Reward;
+		inventory.ForceUpdate();
+		Assert.Equal("6", count.text);
 		PlayerPrefs.SetInt("_Stamina", 7);
 		inventory.Item = TileId.Stamina;
 		inventory.ForceUpdate();
@@ -288,7 +294,7 @@ public class MenuWidgetTests
 		Assert.Equal("1", loading.GetComponent<UISprite>().spriteName);
 		Assert.NotNull(chest.GetComponent<VFX_TokenCollect>());
 		Host.Frames(6);
-		Assert.True(chest.GetComponent<VFX_TokenCollect>() == null && chest != null);
+		Assert.True(chest == null);
 		Assert.True(front.position.x > x);
 
 		Assert.Equal(3, Decorations.Load().decorationPrefabPaths.Length);

@@ -115,6 +115,8 @@ public class PowerupTests
 	public void AvailabilityComesFromSavedFlagsOutsidePlayAndMakeAvailableGrantsStockOnce()
 	{
 		Harness.StartGame();
+		// Asked before its Start, a manager has nothing available.
+		Assert.False(new GameObject("early").AddComponent<PowerUpManager>().IsAvailable(TileId.Dynamite));
 		PowerUpManager powerUps = Game.GetPowerUpManager();
 		Assert.False(powerUps.IsAvailable(TileId.Dynamite));
 		PlayerPrefs.SetInt("pumf", 1);
