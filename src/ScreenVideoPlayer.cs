@@ -336,17 +336,16 @@ public sealed class ScreenVideoPlayer : ScreenBase
 					navCurrent.Activate();
 				}
 			}
-			// The offer check only runs on a frame that shows a message; state 8 sets it to run 4
-			// s in.
-			fCheckForOfferRewardTimer -= Time.unscaledDeltaTime;
-			if (0 > fCheckForOfferRewardTimer)
+		}
+		// The offer check runs every 60 s; state 8 sets it to run 4 s in.
+		fCheckForOfferRewardTimer -= Time.unscaledDeltaTime;
+		if (0 > fCheckForOfferRewardTimer)
+		{
+			fCheckForOfferRewardTimer = 60f;
+			navRememberLastControl = scVars.scLastActiveControl;
+			if (scOfferConnect.CompleteOffers())
 			{
-				fCheckForOfferRewardTimer = 60f;
-				navRememberLastControl = scVars.scLastActiveControl;
-				if (scOfferConnect.CompleteOffers())
-				{
-					iShowMessageNextUpdate = 1;
-				}
+				iShowMessageNextUpdate = 1;
 			}
 		}
 	}

@@ -156,6 +156,10 @@ public class StoreTests : IDisposable
 		Harness.Run("send video VideoEventIsAvailable false");
 		Assert.True(Active("video/NoVideo"));
 		Assert.Equal(3, PlayerPrefs.GetInt("vCur"));
+		// The offer button has the offers checked 4 s later, with no message due then.
+		int asked = PanelOffer.Asked;
+		Harness.Run("tap video/OfferBtn", "frames 150");
+		Assert.Equal(asked + 1, PanelOffer.Asked);
 
 		Assert.Empty(errors);
 		Harness.Run("tap video/Back");

@@ -3,5 +3,8 @@ using UnityEngine;
 
 public class PanelOffer : MonoBehaviour
 {
-	public bool CompleteOffers() { return false; }
+	// How many times the screen asked.
+	public static int Asked;
+
+	public bool CompleteOffers() { Asked++; return false; }
 }
