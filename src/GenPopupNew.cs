@@ -7,8 +7,7 @@ public class GenPopupNew : MonoBehaviour
 	void Start ()
 	{
 		this.GenPopup.SetActive(true);
-		// A zero repeat rate makes this a single call one second after Start.
-		InvokeRepeating("ActionBack", 1f, 0f);
+		Invoke("ActionBack", 1f);
 	}
 
 	private void ActionBack()

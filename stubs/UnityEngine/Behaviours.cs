@@ -56,6 +56,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { Scene.StopCoroutines(c => c.owner == this && c.method == methodName); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Scene.AddInvoke(this, methodName, time, 0f); }
     }
 }
