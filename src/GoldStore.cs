@@ -269,6 +269,7 @@ public sealed class GoldStore : ScreenBase
 	void OnDestroy ()
 	{
 		InputCtrl.backPressedEvent -= ActionBack;
+		RemoveStoreKitCallbacks();
 	}
 
 	/// <summary>

@@ -54,7 +54,14 @@ public sealed class ScreenStore : ScreenBase
 		// least eight rows.
 		_panels = new GameObject[clStoreData.Length()];
 
+		// A request for the chest or powerup card waits for the items tab, which holds them.
+		int iReposition = scVars.iRepositionShopForProduct;
+		scVars.iRepositionShopForProduct = 0;
 		Gold();
+		if (0 < iReposition) {
+			scVars.iRepositionShopForProduct = iReposition;
+			Prop();
+		}
 		Debug.Log("500000--------------------------------------------------------");
 		if (StoreKitListener.IsImplemented()) {
 			UIController.GetInstance().LoadMTX();
@@ -472,5 +479,6 @@ public sealed class ScreenStore : ScreenBase
 	void OnDestroy()
 	{
 		InputCtrl.backPressedEvent -= ActionBack;
+		RemoveStoreKitCallbacks();
 	}
 }

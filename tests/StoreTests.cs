@@ -81,6 +81,15 @@ public class StoreTests : IDisposable
 		Assert.Empty(errors);
 		Harness.Run("tap store/Back");
 		Assert.Equal("worlds", UIController.GetInstance().CurrentScreen.name);
+
+		// Opened for the powerup card: the items tab, at the dynamite card.
+		scVars.iRepositionShopForProduct = 2;
+		Harness.Run("screen store");
+		Assert.Contains(Grid("Dynamites/Buy/Price: 10"), Harness.Run("show"));
+		Assert.Equal(4f / 7f, UI("store/Scroll Bar").GetComponent<UIScrollBar>().value, 3);
+		Assert.Equal(0, scVars.iRepositionShopForProduct);
+		Harness.Run("frames 5");
+		Assert.Empty(errors);
 	}
 
 	[Fact]
