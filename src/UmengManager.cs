@@ -14,15 +14,15 @@ public class UmengManager : MonoBehaviour {
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
     }
 
-    private void OnApplicationPause() {
-        // isPause starts true and flips on every call, so calls alternate pause then resume.
+    private void OnApplicationPause(bool pauseStatus) {
+        // Reports the state the engine gives, including the resume it sends at start-up.
+        isPause = pauseStatus;
         if (isPause) {
             Analytics.onPause();
 
         } else {
             Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
         }
-        isPause = !isPause;
     }
 
     void OnApplicationQuit() {

@@ -171,11 +171,13 @@ public class BackendTests
 	{
 		Umeng.Analytics.Events.Clear();
 		Harness.StartGame();
+		// The resume that the engine sends at start-up.
+		Host.SendPause(false);
 		Harness.Run("tap worlds/Caves/Cave1", "frames 5", "tap level/Levels/Level1", "frames 30");
 		string level = GameObject.Find("/UI Root/IntroOverlay/Top/LevelName").GetComponent<UILabel>().text;
 		Host.SendPause(true);
 		Host.SendPause(false);
 		Host.SendQuit();
-		Assert.Equal(new string[] { "resume", "start_level:level" + level, "pause", "resume", "kill" }, Umeng.Analytics.Events);
+		Assert.Equal(new string[] { "resume", "resume", "start_level:level" + level, "pause", "resume", "kill" }, Umeng.Analytics.Events);
 	}
 }
