@@ -17,7 +17,7 @@ public sealed class ResourceManager
         // with no dot makes Remove throw.
         string downloadFile = filePath.Remove(filePath.LastIndexOf('.'));
         
-        return File.Exists(path) || File.Exists(downloadFile);
+        return File.Exists(path) || Resources.Load(downloadFile, typeof(TextAsset)) != null;
     }
 
     // Use this for loading other data (ex: xml, etc)

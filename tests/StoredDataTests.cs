@@ -31,6 +31,8 @@ public class StoredDataTests
 	public void MissingFileGivesNothing()
 	{
 		Harness.Fresh();
+		Assert.True(ResourceManager.FileExists("Game/WorldsInfo.txt"));
+		Assert.False(ResourceManager.FileExists("Game/Nothing.txt"));
 		Assert.Null(ResourceManager.LoadText("Game/Nothing.txt"));
 		Assert.Null(ResourceManager.DeserializeFromTextFile<WorldsInfo>("Game/Nothing.txt"));
 	}
