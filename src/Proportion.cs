@@ -16,6 +16,9 @@ public sealed class Proportion
 
     private readonly List<Item> items = new List<Item>();
 
+    // One generator for every pick, so picks made close together still differ.
+    private static readonly Random generator = new Random();
+
 
     public Proportion()
     {
@@ -40,8 +43,6 @@ public sealed class Proportion
         string selectedId = string.Empty;
         if (items.Count > 0)
         {
-            // Seeded from the clock ticks, so calls in the same tick pick the same item.
-            var generator = new Random((int)DateTime.Now.Ticks);
             // A roll in [0,10) picks the first item whose running total exceeds it; zero total
             // weight returns the empty id.
             var randomValue = generator.Next(0, items[items.Count - 1].weight);
