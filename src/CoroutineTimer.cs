@@ -39,6 +39,8 @@ using UnityEngine;
 		/// </summary>
 		public void Run(double ms, Action action = null)
         {
+            // A countdown still running is replaced, not joined by a second one.
+            this.StopCoroutine("OnCoroutineAction");
             this.StartTime = DateTime.UtcNow;
             this.EndTime = this.StartTime.AddMilliseconds(ms);
             this.IsRunning = true;

@@ -143,12 +143,12 @@ public class FiniteStateMachine<EnumType> : MonoBehaviour{
 			_cachedStates[stateVal] = state;
 		}
 
-		state.StartState = ConfigureDelegate<Func<IEnumerator>>(stateObj, "Start", DoNothingCoroutine);
-		state.UpdateState = ConfigureDelegate<Action>(stateObj, "Update", DoNothing);
-		state.EndState = ConfigureDelegate<Func<IEnumerator>>(stateObj, "End", DoNothingCoroutine);
+		state.StartState = ConfigureDelegate<Func<IEnumerator>>(stateVal, stateObj, "Start", DoNothingCoroutine);
+		state.UpdateState = ConfigureDelegate<Action>(stateVal, stateObj, "Update", DoNothing);
+		state.EndState = ConfigureDelegate<Func<IEnumerator>>(stateVal, stateObj, "End", DoNothingCoroutine);
 	}
 
-	T ConfigureDelegate<T>(object stateObj, string methodRoot, T Default) where T : class
+	T ConfigureDelegate<T>(EnumType stateVal, object stateObj, string methodRoot, T Default) where T : class
 	{
 		BindingFlags bindingFlags =
 			BindingFlags.NonPublic |
@@ -157,9 +157,9 @@ public class FiniteStateMachine<EnumType> : MonoBehaviour{
 			BindingFlags.InvokeMethod |
 			BindingFlags.Static;
 
-		// On the machine itself, handlers are named after the current state, such as "Idle_Start";
-		// on another object they are named "StartState", "UpdateState" and "EndState".
-		string methodName = stateObj == this ? currentState.ToString() + "_" + methodRoot : methodRoot + "State";
+		// On the machine itself, handlers are named after the state being registered, such as
+		// "Idle_Start"; on another object they are named "StartState", "UpdateState" and "EndState".
+		string methodName = stateObj == this ? stateVal.ToString() + "_" + methodRoot : methodRoot + "State";
 		MethodInfo method = stateObj.GetType().GetMethod(methodName, bindingFlags);
 		if (method != null)
 		{

@@ -48,7 +48,7 @@ public sealed class FreezeTime : PowerupDef
         // float.Parse throws on non-numeric text.
         if(info.powerType == "freeze")
         {
-            float val = float.Parse(info.powerValue);
+            float val = float.Parse(info.powerValue, System.Globalization.CultureInfo.InvariantCulture);
             _duration = _baseDuration + val;
         }
         else

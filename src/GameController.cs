@@ -29,6 +29,10 @@ public partial class GameController : FiniteStateMachine<GameController.State>
             }
             return _controls; } 
         set {
+            // The stored settings are read first, so saving keeps the other two.
+            if (_mConfigLoaded == false) {
+                LoadControlsConfiguration();
+            }
             if (_controls != value) {
                 _controls = value;
             }
@@ -43,6 +47,9 @@ public partial class GameController : FiniteStateMachine<GameController.State>
             }
             return _bVirtualControlVisible; }
         set {
+            if (_mConfigLoaded == false) {
+                LoadControlsConfiguration();
+            }
             if (_bVirtualControlVisible != value) {
                 _bVirtualControlVisible = value;
                 SaveControlsConfiguration();
@@ -58,6 +65,9 @@ public partial class GameController : FiniteStateMachine<GameController.State>
             return _dpadOnLeft; }
         
         set {
+            if (_mConfigLoaded == false) {
+                LoadControlsConfiguration();
+            }
             if (_dpadOnLeft != value) {
                 _dpadOnLeft = value;
                 SaveControlsConfiguration();
@@ -355,15 +365,14 @@ public partial class GameController : FiniteStateMachine<GameController.State>
         RenderHUD();
 
         if (Time.time >= (Level_ContinueCooldownStart + ContinueCooldownTime) ) {
-            DivineProtection();
-       
-            
             if (_resetGraceCounter) {
                 // Grace time is only restored when the respawn asked for it. It lets the next
                 // death within 2 s be undone in Failed_Start.
                 _graceTimeLeft = 2.0f;
                 _resetGraceCounter = false; 
             }
+            // After the grace reset, so the immunity particles last the new grace time.
+            DivineProtection();
             currentState = State.Playing;
 
         }
@@ -1437,14 +1446,13 @@ public partial class GameController : FiniteStateMachine<GameController.State>
             result = true;
         }
         else {
-            // Only the last dynamic tile in the list decides the result, because each pass
-            // overwrites it.
+            // Any amoeba among the dynamic tiles counts.
             for (int i = 0, n = tp.dynamicTiles.Count; i < n; ++i) {
                 TileDynamic dynamicTile = tp.dynamicTiles[i];
                 TileAmoeba tileAmoeba = dynamicTile.GetComponent<TileAmoeba>();
                 TileAmoebaBody tileAmoebaBody = dynamicTile.GetComponent<TileAmoebaBody>();
 
-                result = (tileAmoeba != null || tileAmoebaBody != null);
+                result = result || (tileAmoeba != null || tileAmoebaBody != null);
             }
         }
         return result;

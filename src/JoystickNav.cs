@@ -55,7 +55,9 @@ public sealed class JoystickNav : MonoBehaviour
 
 	public void Activate()
 	{
-		Hilite.SetActive(true);
+		if (Hilite != null) {
+			Hilite.SetActive(true);
+		}
 		bEnabled = true;
 	}
 
@@ -79,7 +81,9 @@ public sealed class JoystickNav : MonoBehaviour
 
 	public void Deactivate()
 	{
-		Hilite.SetActive(false);
+		if (Hilite != null) {
+			Hilite.SetActive(false);
+		}
 		bEnabled = false;
 	}
 

@@ -27,7 +27,7 @@ public sealed class Score2x : PowerupDef
         // the game's score doubler.
         if (info.powerType == "score2x")
         {
-            float val = float.Parse(info.powerValue);
+            float val = float.Parse(info.powerValue, System.Globalization.CultureInfo.InvariantCulture);
             _duration = _baseDuration + val;
         }
         else

@@ -125,14 +125,14 @@ public sealed class ScreenCharacter : ScreenBase
         ScrollView.UpdatePosition();
         if (bBuyGoldActive)
         {
-            if (CharacterModel.activeInHierarchy)
+            if (ScrollView.gameObject.activeInHierarchy)
             {
                 CharacterModel.SetActive(false);
                 ScrollView.gameObject.SetActive(false);
             }
             return;
         }
-        if (!CharacterModel.activeInHierarchy)
+        if (!ScrollView.gameObject.activeInHierarchy)
         {
             CharacterModel.SetActive(true);
             ScrollView.gameObject.SetActive(true);

@@ -69,7 +69,7 @@ public sealed class ScreenFreefloat : ScreenBase
     {
         if (InputCtrl.GetButtonDown("OK"))
         {
-            InputCtrl.Consume("Back");
+            InputCtrl.Consume("OK");
             ActionBack();
             return;
         }

@@ -40,14 +40,16 @@ public sealed class TestResources : MonoBehaviour {
 		{
 			TileTypes.decorations = Decorations.Load();
 			TileTypes.LoadTileDecorationAssets();
-			// These checks only log; the Instantiate below runs even when one fails.
+			// A failed check is logged and nothing is instantiated.
 			if( TileTypes.instance == null ) Debug.Log( "ERROR 1" );
 			else if( TileTypes.decorations == null ) Debug.Log( "ERROR 1.5" );
 			else if( TileTypes.instance.decorationPrefabs == null ) Debug.Log( "ERROR 2" );
 			else if( TileTypes.instance.decorationPrefabs[0] == null ) Debug.Log( "ERROR 3" );
-			
-			instance = GameObject.Instantiate( TileTypes.instance.decorationPrefabs[0] ) as GameObject;
-			if( instance == null ) Debug.Log( "ERROR 4" );
+			else
+			{
+				instance = GameObject.Instantiate( TileTypes.instance.decorationPrefabs[0] ) as GameObject;
+				if( instance == null ) Debug.Log( "ERROR 4" );
+			}
 		}
 		if( GUI.Button( new Rect( 100, 400, 200, 100 ), "UNLOAD DECORATIONS" ) )
 		{

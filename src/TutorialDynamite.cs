@@ -66,8 +66,9 @@ public sealed class TutorialDynamite : TutorialOverlay
 			
 			ShowHand(HandDown.gameObject);
             Debug.Log(HandDown.gameObject + "::td");
-			// Adds a handler on every pass through step 1, so a repeated step stacks subscriptions
-			// on the static event.
+			// Removed first and again when the overlay goes, so the static event holds it once at
+			// most.
+			PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
 			PowerUpManager.PowerupTriggerEvent += PowerupTriggered;
 			
 			GameController.GetInstance().GetPlayer().IgnoreInputsExcept(TilePlayer.InputMask.DYNAMITE);
@@ -133,7 +134,7 @@ public sealed class TutorialDynamite : TutorialOverlay
         if (dpadOnLeft && ScreenHUD.isTeach)
         {
             Debug.Log("info+++++++++++++++++++" + info);
-            info.gameObject.transform.Rotate(Vector3.up, 180);
+            info.gameObject.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
         }
         else if (Instructions != null)
             Instructions.gameObject.transform.localScale = _scale;
@@ -152,4 +153,9 @@ public sealed class TutorialDynamite : TutorialOverlay
                 
             }
     }
+
+	private void OnDestroy()
+	{
+		PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
+	}
 }

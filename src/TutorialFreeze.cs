@@ -66,6 +66,7 @@ public sealed class TutorialFreeze : TutorialOverlay
             GameController.GetInstance().RefreshPowerUps();
             GameController.GetInstance().EnablePowerUpsInHUD(false, true, false, false);
             
+            PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
             PowerUpManager.PowerupTriggerEvent += PowerupTriggered;
             HandDown.gameObject.SetActive(true);
             GameController.GetInstance().GetPlayer().IgnoreInputsExcept(TilePlayer.InputMask.FREEZE);
@@ -91,6 +92,7 @@ public sealed class TutorialFreeze : TutorialOverlay
 			GameController.GetInstance().RefreshPowerUps();
 			GameController.GetInstance().EnablePowerUpsInHUD(false, true, false, false);
 			
+			PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
 			PowerUpManager.PowerupTriggerEvent += PowerupTriggered;
 			HandDown.gameObject.SetActive(true);
 			GameController.GetInstance().GetPlayer().IgnoreInputsExcept(TilePlayer.InputMask.FREEZE);
@@ -149,7 +151,7 @@ public sealed class TutorialFreeze : TutorialOverlay
         if (dpadOnLeft && ScreenHUD.isTeach)
         {
             Debug.Log("info+++++++++++++++++++" + info);
-            info.gameObject.transform.Rotate(Vector3.up, 180);
+            info.gameObject.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
         }
         else if (Instructions != null)
             Instructions.gameObject.transform.localScale = _scale;
@@ -168,4 +170,9 @@ public sealed class TutorialFreeze : TutorialOverlay
                 
             }
     }
+
+	private void OnDestroy()
+	{
+		PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
+	}
 }

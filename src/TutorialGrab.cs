@@ -186,7 +186,8 @@ public sealed class TutorialGrab : TutorialOverlay
 	
 	public override void SetupForVirtualDPadControls(bool dpadOnLeft)
 	{
-		Dpad.Show();
+		// The arrows show only while a hint waits.
+		if (_WaitingForDig || _waitingForGrab) Dpad.Show();
 		Slide.Hide();
 		SetupSides(dpadOnLeft);
 	}
@@ -194,7 +195,7 @@ public sealed class TutorialGrab : TutorialOverlay
 	public override void SetupForSlideControls(bool dpadOnLeft)
 	{
                 Dpad.Hide();
-                Slide.Show();
+                if (_WaitingForDig || _waitingForGrab) Slide.Show();
 		SetupSides(dpadOnLeft);
 	}
 	

@@ -62,8 +62,9 @@ public sealed class TutorialSpyglass : TutorialOverlay
 				}
 				GameController.GetInstance().RefreshPowerUps();
 				GameController.GetInstance().EnablePowerUpsInHUD(true, false, false, false);
-				// Subscribed here but never removed in this class, so the handler can keep
-				// receiving events after the step ends.
+				// Removed first and again when the overlay goes, so the static event holds it once
+				// at most.
+				PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
 				PowerUpManager.PowerupTriggerEvent += PowerupTriggered;
 				HandDown.gameObject.SetActive(value: true);
 				// Until FreeFloat fires, the player can only use the spyglass input;
@@ -118,7 +119,7 @@ public sealed class TutorialSpyglass : TutorialOverlay
 			Debug.Log("info+++++++++++++++++++" + info);
 			// Rotating 180 degrees about Y cancels the parent mirroring so this element reads the
 			// right way round.
-			info.gameObject.transform.Rotate(Vector3.up, 180f);
+			info.gameObject.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 		}
 		else if (Instructions != null)
 		{
@@ -137,5 +138,10 @@ public sealed class TutorialSpyglass : TutorialOverlay
 			step = 3;
 			InputCtrl.TutorialIsInactive();
 		}
+	}
+
+	private void OnDestroy()
+	{
+		PowerUpManager.PowerupTriggerEvent -= PowerupTriggered;
 	}
 }
