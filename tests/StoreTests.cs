@@ -131,6 +131,8 @@ public class StoreTests : IDisposable
 		popup.ShowBuyGoldPopup();
 		Harness.Run("frames 2");
 		Assert.Contains("Owner/Popup/goldstore(Clone)/Scroll View/Grid/Gift_Starter/Sprite - Buy/Label - Price: ¥1", Harness.Run("show"));
+		Harness.Run("tap Owner/Popup/goldstore(Clone)/Right", "frames 10");
+		Assert.True(UI("Owner/Popup/goldstore(Clone)/Left").GetComponent<UISprite>().enabled);
 		Harness.Run("tap Owner/Popup/goldstore(Clone)/Back");
 		Assert.Equal(new string[] { "closed", "cancelled" }, record.Got);
 		Assert.False(Active("Owner/Popup/goldstore(Clone)"));
