@@ -53,9 +53,7 @@ public static class Rest
 
     public static void Request( Uri relativeUri, IDictionary<string, object> data = null,  Action<string> callback = null ) 
     {
-        var go = new GameObject( "CoroutineRequest" );
-        CoroutineRequest request = go.AddComponent<CoroutineRequest>();
-        mCoroutineRequest = request;
+        mCoroutineRequest = NewRequest( callback );
 
         Callback = callback;
         var uri = new Uri( AbsoluteUri , relativeUri );
@@ -72,7 +70,6 @@ public static class Rest
         var responseBytes = Encoding.ASCII.GetBytes( responseString.ToCharArray() );
         
         mCoroutineRequest.Uri = uri;
-        mCoroutineRequest.Callback = answer => { mCoroutineRequest = request; Callback = callback; NetworkHandler( answer ); };
         mCoroutineRequest.Data = responseBytes;
         mCoroutineRequest.Send();
     }
@@ -81,17 +78,23 @@ public static class Rest
     {
         var uri = new Uri( "events/time" , UriKind.Relative );
 
-        var go = new GameObject( "CoroutineRequest" );
-        CoroutineRequest request = go.AddComponent<CoroutineRequest>();
-        mCoroutineRequest = request;
+        mCoroutineRequest = NewRequest( callback );
 
         Callback = callback;
         var combinedUri = new Uri( AbsoluteUri, uri );
         
         // A new request has no Data, so this is a GET with no body.
         mCoroutineRequest.Uri = combinedUri;
-        mCoroutineRequest.Callback = answer => { mCoroutineRequest = request; Callback = callback; NetworkHandler( answer ); };
         mCoroutineRequest.Send();
+    }
+
+    // A request with an object of its own, whose answer goes on with its own callback.
+    private static CoroutineRequest NewRequest( Action<string> callback )
+    {
+        var go = new GameObject( "CoroutineRequest" );
+        CoroutineRequest request = go.AddComponent<CoroutineRequest>();
+        request.Callback = answer => { mCoroutineRequest = request; Callback = callback; NetworkHandler( answer ); };
+        return request;
     }
 
     public static void NetworkHandler( string responseString )
